@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace Assets.Source.DataControl.CarsData.Components
+{
+    [System.Serializable]
+    public class WheelDataSlot
+    {
+        public string slotName;
+
+        //Data inherited directly from the prefabs, should not be altered in-game
+        [SerializeField]
+        public WheelObjects wheelObject;
+        [SerializeField]
+        public WheelSpecifications wheelSpecs;
+    }
+
+    /// <summary>
+    /// A struct, so a copy of wheelSpecs is separate; edits must be assigned back to the slot.
+    /// </summary>
+    [System.Serializable]
+    public struct WheelSpecifications
+    {
+        public bool isUnlocked;
+        /// <summary>
+        /// Stored as ushort, so a price can only be 0 to 65535; larger prices cannot be held.
+        /// </summary>
+        public ushort price;
+
+        public WheelSpecifications(bool isUnlocked, ushort price)
+        {
+            this.isUnlocked = isUnlocked;
+            if (price < 0) this.price = 0;
+            else this.price = price;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Assets.Source.DataControl.CarsData;
+using Assets.Source.DataControl.CarsData.Components;
+using Assets.Source.GarageSystem.Components;
+using Assets.Source.UI;
+using UnityEngine;
+
+namespace Assets.Source.GarageSystem.UiWrappers
+{
+}
