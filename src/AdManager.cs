@@ -42,7 +42,8 @@ public enum AdsEvents
   NEW_SCENE,
   GAMEPLAY,
   GAMEPLAY_PAUSE,
-  HIDE
+  HIDE,
+  NONE
 }
 
 public enum AdsSpyStartEvent

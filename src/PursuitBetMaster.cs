@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Source.DataControl.Profile;
 using Assets.Source.DataControl.GameData;
-using Assets.Source.Static;
 using Assets.Source.DataControl.GamePreferences;
 
 public class PursuitBetMaster : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Assets.Source.DataControl.GameData;
-using Assets.Source.Game.Notifications;
 using Assets.Source.UI;
 using Assets.Source.Game.Race;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Assets.Source.DataControl.GameData;
-using Assets.Source.DataControl.ProfileData;
 using Assets.Source.GarageSystem.Components;
 using Assets.Source.GarageSystem.UiWrappers;
 using Assets.Source.UI;

@@ -1,6 +1,5 @@
 using Assets.Source.DataControl.CarsData.Components;
 using Assets.Source.DataControl.Profile;
-using Assets.Source.DataControl.ShopData.Components;
 using Assets.Source.GarageSystem;
 using Assets.Source.UI.Base;
 using Assets.Source.UI.Components;

@@ -1,15 +1,9 @@
-using Assets.Source.DataControl.CarsData;
 using Assets.Source.DataControl.CarsData.Components;
 using Assets.Source.DataControl.Profile;
-using Assets.Source.DataControl.ShopData.Components;
-using Assets.Source.Debugging;
-using Assets.Source.Game.Installation;
 using Assets.Source.GarageSystem;
 using Assets.Source.UI.Base;
 using Assets.Source.UI.Components;
 using Assets.Source.Vehicles.Base;
-using Assets.Source.Vehicles.CarEntity.CarLightning;
-using Assets.Source.Vehicles.CarEntity.CarRigidbody;
 using UnityEngine.UI;
 using UnityEngine;
 

@@ -5,8 +5,6 @@ using UnityEngine;
 
 namespace Assets.Source.Game.Components
 {
-    public delegate void onTrigger();
-
     [RequireComponent(typeof(BoxCollider))]
     public class OppositeDirectionTrigger : CustomMono
     {

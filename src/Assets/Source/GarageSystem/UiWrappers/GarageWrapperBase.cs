@@ -1,4 +1,3 @@
-using Assets.Source.DataControl.CarsData;
 using Assets.Source.DataControl.CarsData.Components;
 using Assets.Source.GarageSystem.Components;
 using Assets.Source.UI;

@@ -1,4 +1,3 @@
-using Assets.Source.DataControl.CarsData;
 using Assets.Source.DataControl.Components;
 using Assets.Source.Game.Components;
 using Assets.Source.Game.Race;
