@@ -1,0 +1,39 @@
+// Stand-in for the Heyzap ads SDK (Heyzap): no ad network is reachable here. Ads are always
+// available; Show logs, and an incentivized ad, once shown, reports "incentivized_result_complete"
+// to its display listener, as a video watched to the end would.
+namespace Heyzap
+{
+    public static class HeyzapAds
+    {
+        public static bool IsNetworkInitialized(string network) => true;
+    }
+
+    public static class HZVideoAd
+    {
+        public static bool IsAvailable() => true;
+        public static void Show() => UnityEngine.Debug.Log("Heyzap: video ad shown");
+    }
+
+    public static class HZInterstitialAd
+    {
+        public static bool IsAvailable() => true;
+        public static void Show() => UnityEngine.Debug.Log("Heyzap: interstitial ad shown");
+    }
+
+    public static class HZIncentivizedAd
+    {
+        public delegate void AdDisplayListener(string state, string tag);
+
+        static AdDisplayListener listener;
+
+        public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
+
+        public static bool IsAvailable() => true;
+
+        public static void Show()
+        {
+            UnityEngine.Debug.Log("Heyzap: incentivized ad shown");
+            listener?.Invoke("incentivized_result_complete", "default");
+        }
+    }
+}
