@@ -343,7 +343,7 @@ namespace UnityEngine
         }
 
         static bool serialized(FieldInfo f) =>
-            !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized &&
+            !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) &&
             (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && serializable(f.FieldType);
 
         static bool serializable(Type t)
