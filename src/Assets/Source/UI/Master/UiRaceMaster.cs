@@ -1,4 +1,5 @@
 using Assets.Source.DataControl.GameData;
+using Assets.Source.DataControl.Profile;
 using Assets.Source.Game.Race;
 using Assets.Source.Utilities;
 using Assets.Source.Vehicles.Base;
@@ -163,8 +164,32 @@ namespace Assets.Source.UI.Master
             {
                 if (!gameOverPanel.activeSelf)
                 {
+                    recordBestScore();
                     gameOverPanel.SetActive(true);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The race's total score becomes the best of its mode when higher: free pursuit, or else
+        /// one way or two ways. Money pursuit keeps no best score and never gets here.
+        /// </summary>
+        private void recordBestScore ()
+        {
+            int score = RaceMaster.instance.TotalScore;
+            ProfileDataContainer profile = ProfileDataContainer.instance;
+
+            if (GameDataContainer.instance.policePursuit == GameDataContainer.POLICE_PUSUIT.FREE_PURSUIT)
+            {
+                profile.highestScoreFreePursuit = Mathf.Max(profile.highestScoreFreePursuit, score);
+            }
+            else if (GameDataContainer.instance.GameType == GameDataContainer.GAME_TYPE.ONE_WAY)
+            {
+                profile.highestScoreOneWay = Mathf.Max(profile.highestScoreOneWay, score);
+            }
+            else
+            {
+                profile.highestScoreTwoWays = Mathf.Max(profile.highestScoreTwoWays, score);
             }
         }
 

@@ -1,0 +1,42 @@
+using Assets.Source.Utilities;
+using UnityEngine;
+
+namespace Assets.Source.Containers
+{
+    /// <summary>
+    /// Holds the scene's parents for pooled objects, so the hierarchy stays tidy; TrafficMaster
+    /// parents its traffic cars and obstacles to trafficContainer.
+    /// </summary>
+    public class ContainerMaster : MonoBehaviour, ISingleton
+    {
+        public static ContainerMaster instance;
+
+        /// <summary>
+        /// Parent of the traffic pools; without one set in the scene the master's own transform is
+        /// used.
+        /// </summary>
+        public Transform trafficContainer;
+
+        public void Awake()
+        {
+            singleton();
+        }
+
+        // Made the class singleton
+        public void singleton()
+        {
+            if (instance != null)
+            {
+                DestroyImmediate(gameObject); // If there is an existing container master, kill the new instance.
+                return;
+            }
+
+            instance = this;
+
+            if (trafficContainer == null)
+            {
+                trafficContainer = transform;
+            }
+        }
+    }
+}
