@@ -225,7 +225,7 @@ namespace Example
             input.controlsPanel = Ui("Controls", hud).transform;
             input.nitroButton = Ui<NitroButton>("Nitro", hud);
             input.nitroButton.gameObject.AddComponent<Image>();
-            input.nitroButton.nitroSlider = Ui<Slider>("NitroSlider", input.nitroButton.transform);
+            input.nitroButton.nitroSlider = Ui<Slider>("NitroSlider", hud);
             input.nitroButton.nitroSlider.maxValue = 100f;
             input.fireButton = Ui<UIButton>("Fire", hud);
 

@@ -110,7 +110,8 @@ public class TrafficObstacle : CustomMono
 
         foreach (var part in explosionParts) part.position = partsStartPos;
 
-        // The obstacle is only deactivated, not destroyed, so it can be enabled again.
-        gameObject.SetActive(false);
+        // Handed back to TrafficMaster, which deactivates it at a spawn point, so it can be
+        // enabled again there rather than where it exploded.
+        TrafficMaster.instance.resetCar(gameObject);
     }
 }

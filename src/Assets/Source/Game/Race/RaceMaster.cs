@@ -315,6 +315,11 @@ namespace Assets.Source.Game.Race
 
             TrafficCar.onAccident -= receiveHitAccident;
             TrafficObstacle.onAccident -= receiveHitAccident;
+
+            // The trackers subscribe themselves to static events, so the race ends their
+            // subscriptions with its own; they exist only once Start has run.
+            if (_overtakesTracker != null) _overtakesTracker.unsubscribe();
+            if (_oppDirTracker != null) _oppDirTracker.unsubscribe();
         }
         #endregion
     }

@@ -144,8 +144,8 @@ namespace Assets.Source.Vehicles.TrafficCars
     }
 
     /// <summary>
-    /// Called on reuse from a spawn point: resets direction, fire effect and health for the new
-    /// run.
+    /// Called on reuse from a spawn point: resets direction, fire effect, health, life, overtake
+    /// module and speed for the new run, since Start runs only on the first spawn.
     /// </summary>
     public void setSpawnReference(Transform spawnPoint)
     {
@@ -153,6 +153,9 @@ namespace Assets.Source.Vehicles.TrafficCars
                        BaseSpawnPoint.DIRECTION.BACK;
       fireParticle.SetActive(false);
       currentHealthPoint = healthPoint;
+      isCarAlive = true;
+      overtakeModule.SetActive(true);
+      CurrentRawDrivingSpeed = _initialRealDrivingSpeed;
     }
 
     //Private Methods.
