@@ -101,6 +101,10 @@ namespace Game.Tests
             Assert.Equal(64, car.carSpecs.speed);
             Assert.Equal(6, car.GetComponentsInChildren<WheelObject>().Length);
             Assert.Equal(3, car.carWheels.axles.Count);
+            // Right wheels roll alike, and left ones (mirrored) alike.
+            Do("hold Gas", "wait 1");
+            Quaternion turn(string wheel) => car.GetComponentsInChildren<WheelObject>().Single(w => w.name == wheel).transform.rotation;
+            Assert.True(turn("WheelMR") == turn("WheelRR") && turn("WheelML") == turn("WheelRL") && turn("WheelMR") != turn("WheelML"));
             Assert.Equal(new Color(0f, 0.3f, 1f), car.carBody.vehicleMesh.materials[0].GetColor("_BaseColor"));
         }
 

@@ -351,7 +351,6 @@ namespace Assets.Source.Game.Race
                 }
 
                 wheelObjMR = wheelMR.gameObject.AddComponent<WheelObject>();
-                wheelObjMR.inverseSpinDirection = true;
                 wheelObjMR.setRootTransform(wheelsAnchors.anchorRL);
                 wheelsTransforms.Add(wheelMR.transform);
             }
