@@ -258,7 +258,7 @@ namespace Example
             var over = ui.gameOverPanel.AddComponent<GameOverScreen>();
             over.gameOverPanel = ui.gameOverPanel;
             over.finalScoreText = Label("FinalScore", ui.gameOverPanel.transform);
-            over.finalScoreText.gameObject.AddComponent<CounterAnimation>();
+            over.finalScoreText.gameObject.AddComponent<CounterAnimation>().animationTimeout = 0.02f;
             over.totalDistanceText = Label("TotalKm", ui.gameOverPanel.transform);
             over.totalDistanceText.gameObject.AddComponent<TotalDistanceToKM>();
             AfterRaceButtons(ui.gameOverPanel.transform, scenes, true);

@@ -33,16 +33,8 @@ public class InApps : MonoBehaviour
     /// </summary>
     public void BuyConsumable(int inappNumber, int value)
     {
-        bool isKnown = inappNumber >= 0 && inappNumber < productIds.Length;
-        string productId = isKnown ? productIds[inappNumber] : "#" + inappNumber;
+        string productId = productIds[inappNumber];
         sendEvent(GameEvent.onInAppPress, productId);
-
-        if (!isKnown)
-        {
-            Debug.LogError("No in-app product " + productId);
-            sendEvent(GameEvent.onInAppError, productId);
-            return;
-        }
 
         Store.AppStore.Purchase(productId, (id, paid) =>
         {

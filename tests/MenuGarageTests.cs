@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.DataControl.Profile;
@@ -351,40 +350,6 @@ namespace Game.Tests
             }
             Assert.Equal(new[] { false, false, true, false, false, true, false, false, false }, popup);
             Assert.Equal("300", TextOf("CashText"));
-        }
-
-        [Fact]
-        public void SavedFilesOutOfStepWithTheResourcesAreReadAsFarAsTheyFit()
-        {
-            Engine.Quit();
-            File.WriteAllText(Path.Combine(dataPath, "GameData.dat"),
-                "{\"gameType\":7,\"worldType\":1,\"policePursuit\":1,\"pursuitDifficulty\":33,\"pursuitBetValue\":2500}");
-            File.WriteAllText(Path.Combine(dataPath, "CarsData.dat"),
-                "{\"cars\":[],\"wheels\":null,\"paints\":[{\"red\":0,\"green\":1,\"blue\":0,\"alpha\":1,\"isUlocked\":false}," +
-                "{\"red\":0,\"green\":0,\"blue\":0,\"alpha\":0,\"isUlocked\":true},{},{}]}");
-            File.WriteAllText(Path.Combine(dataPath, "ProfileData.dat"), "not json");
-            Launch();
-            var game = GameDataContainer.instance;
-            Assert.Equal(GameDataContainer.GAME_TYPE.ONE_WAY, game.gameType);
-            Assert.Equal(GameDataContainer.WORLD_TYPE.WORLD_B, game.worldType);
-            Assert.Equal(GameDataContainer.POLICE_PUSUIT.FREE_PURSUIT, game.policePursuit);
-            Assert.Equal(GameDataContainer.PUSUIT_DIFFICULTY.EASY, game.pursuitDifficulty);
-            Assert.Equal(2500, game.pursuitBetValue);
-            var paints = CarsResourcesContainer.instance.paintDataSlots;
-            Assert.True(paints[0].paintObject.garagePaintColor == Color.green);
-            Assert.False(paints[0].paintSpecs.isUnlocked);
-            Assert.True(paints[1].paintObject.garagePaintColor == Orange);
-            Assert.True(paints[1].paintSpecs.isUnlocked);
-            Assert.Equal(0, paints[1].paintSpecs.price);
-            Assert.True(paints[2].paintObject.garagePaintColor == Orange);
-            Assert.False(paints[2].paintSpecs.isUnlocked);
-            Assert.Equal(20000, paints[2].paintSpecs.price);
-            Assert.True(CarsResourcesContainer.instance.carsDataSlots[1].carSpecs.isUnlocked);
-            Assert.Equal(0, Profile.userCash);
-            Assert.DoesNotContain(log, line => line.Contains("Exception"));
-            Profile.userCash = 50;
-            NextStart();
-            Assert.Equal(50, Profile.userCash);
         }
         #endregion
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -23,6 +24,7 @@ namespace Game.Tests
 
         protected Play()
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Application.logMessageReceived += keep;
             Launch();
         }

@@ -224,10 +224,10 @@ namespace Game.Tests
             CaughtSoon();
             var over = Find("GameOverPanel").GetComponent<GameOverScreen>();
             Assert.Equal((RaceMaster.instance.DistanceTraveled / 1000f).ToString("f2"), TextOf("TotalKm"));
-            Do("wait 10");
+            Do("wait 1");
             int counted = int.Parse(TextOf("FinalScore"));
             Assert.InRange(counted, 1, over.score - 1);
-            Do("wait 60");
+            Do("wait 5");
             Assert.Equal(over.score.ToString(), TextOf("FinalScore"));
         }
 

@@ -99,54 +99,11 @@ namespace Assets.Source.GarageSystem
                 car.transform.localRotation = Quaternion.identity;
             }
 
-            validateProfileChoice();
-
             _shownCarIndex = ProfileDataContainer.instance.carIndex;
             showCar(_shownCarIndex);
 
             // Written at once, so the race builds the saved choice even if nothing is changed.
             updateVehicleCreator();
-        }
-
-        /// <summary>
-        /// Keeps the profile's indexes inside the slots, and on an unlocked car and paint when
-        /// there is one (a save may come from other resources).
-        /// </summary>
-        private void validateProfileChoice()
-        {
-            ProfileDataContainer profile = ProfileDataContainer.instance;
-
-            profile.carIndex = Mathf.Clamp(profile.carIndex, 0, _cars.Count - 1);
-            if (!_synchronizer.synchronizeCarSpecs((byte)profile.carIndex).isUnlocked)
-            {
-                for (int i = 0; i < _cars.Count; i++)
-                {
-                    if (_synchronizer.synchronizeCarSpecs((byte)i).isUnlocked)
-                    {
-                        profile.carIndex = i;
-                        break;
-                    }
-                }
-            }
-
-            int wheelSets = _cars[profile.carIndex].wheelsFL.Count;
-            profile.wheelsIndex = Mathf.Clamp(profile.wheelsIndex, 0, Mathf.Max(0, wheelSets - 1));
-
-            if (_paints.Count > 0)
-            {
-                profile.colorIndex = Mathf.Clamp(profile.colorIndex, 0, _paints.Count - 1);
-                if (!_synchronizer.synchronizePaints((byte)profile.colorIndex).isUnlocked)
-                {
-                    for (int i = 0; i < _paints.Count; i++)
-                    {
-                        if (_synchronizer.synchronizePaints((byte)i).isUnlocked)
-                        {
-                            profile.colorIndex = i;
-                            break;
-                        }
-                    }
-                }
-            }
         }
         #endregion
 

@@ -182,15 +182,10 @@ namespace Assets.Source.DataControl.GameData
 
             _gameData = data;
 
-            // Values outside an enum (an edited or older file) keep the current choice.
-            if (System.Enum.IsDefined(typeof(GAME_TYPE), data.gameType))
-                gameType = (GAME_TYPE)data.gameType;
-            if (System.Enum.IsDefined(typeof(WORLD_TYPE), data.worldType))
-                worldType = (WORLD_TYPE)data.worldType;
-            if (System.Enum.IsDefined(typeof(POLICE_PUSUIT), data.policePursuit))
-                policePursuit = (POLICE_PUSUIT)data.policePursuit;
-            if (System.Enum.IsDefined(typeof(PUSUIT_DIFFICULTY), data.pursuitDifficulty))
-                pursuitDifficulty = (PUSUIT_DIFFICULTY)data.pursuitDifficulty;
+            gameType = data.gameType;
+            worldType = data.worldType;
+            policePursuit = data.policePursuit;
+            pursuitDifficulty = data.pursuitDifficulty;
             pursuitBetValue = data.pursuitBetValue;
         }
 
@@ -209,25 +204,25 @@ namespace Assets.Source.DataControl.GameData
         {
             if (_gameData == null) _gameData = new GameSaveData();
 
-            _gameData.gameType = (int)gameType;
-            _gameData.worldType = (int)worldType;
-            _gameData.policePursuit = (int)policePursuit;
-            _gameData.pursuitDifficulty = (int)pursuitDifficulty;
+            _gameData.gameType = gameType;
+            _gameData.worldType = worldType;
+            _gameData.policePursuit = policePursuit;
+            _gameData.pursuitDifficulty = pursuitDifficulty;
             _gameData.pursuitBetValue = pursuitBetValue;
         }
         #endregion
     }
 
     /// <summary>
-    /// What GameData.dat holds: the player's choices, enums as their int values.
+    /// What GameData.dat holds: the player's choices.
     /// </summary>
     [System.Serializable]
     public class GameSaveData
     {
-        public int gameType;
-        public int worldType;
-        public int policePursuit;
-        public int pursuitDifficulty;
+        public GameDataContainer.GAME_TYPE gameType;
+        public GameDataContainer.WORLD_TYPE worldType;
+        public GameDataContainer.POLICE_PUSUIT policePursuit;
+        public GameDataContainer.PUSUIT_DIFFICULTY pursuitDifficulty;
         public int pursuitBetValue;
     }
 }
