@@ -52,6 +52,7 @@ namespace Example
             game.worldBTiles = new List<BaseTile> { Tile<DesertTile>("DesertTile") };
 
             prefs = ScriptableObject.CreateInstance<GamePrefsContainer>();
+            prefs.useCollisionToTriggerTileSpawn = false;
             profile = ScriptableObject.CreateInstance<ProfileDataContainer>();
 
             cars = ScriptableObject.CreateInstance<CarsResourcesContainer>();
@@ -142,6 +143,7 @@ namespace Example
                 car.wheelsAnchors.anchorMR = anchor("AnchorMR", 0.9f, 0f);
             }
             car.cameraFront = Obj("CameraFront", root.transform, 0f, 1.4f, 2.6f).transform;
+            root.AddComponent<AudioSource>().clip = new AudioClip { name = "Horn" };
             var nitro = root.AddComponent<NitroManager>();
             nitro.nitroObject = Obj("NitroFlare", root.transform, 0f, 0.5f, -2.4f);
             nitro.nitroObject.SetActive(false);

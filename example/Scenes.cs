@@ -273,7 +273,7 @@ namespace Example
             popup.counterSlider = Ui<Slider>("RespawnTimer", popup.questForm.transform);
             popup.priceText = Label("RespawnPrice", popup.questForm.transform);
             Btn("PayRespawn", popup.questForm.transform, popup.ResumeGameBtn);
-            Btn("VideoRespawn", popup.questForm.transform, popup.ResumeVideoBtn);
+            Btn("VideoRespawn", popup.questForm.transform, popup.ResumeVideoBtn).gameObject.AddComponent<AdsButtonChecker>();
             Btn("GiveUp", popup.questForm.transform, popup.GameOverBtn);
             popup.buyCashScreen = Ui("BuyCashScreen", popup.transform, false);
             Btn("BuyCash", popup.buyCashScreen.transform).gameObject.AddComponent<InAppButton>().value = 10000;

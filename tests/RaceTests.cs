@@ -68,6 +68,14 @@ namespace Game.Tests
             Assert.True(condition());
         }
 
+        /// <summary>Every tile passed by the car went to the front: the road is still whole ahead of the car.</summary>
+        static void AssertRoadIsWhole()
+        {
+            var z = UnityEngine.Object.FindObjectOfType<TilesMaster>().tiles.Select(t => t.transform.position.z).OrderBy(v => v).ToList();
+            Assert.InRange(z[0], Car.transform.position.z - 50f, Car.transform.position.z + 5f);
+            for (int i = 1; i < z.Count; i++) Assert.Equal(50f, z[i] - z[i - 1], 2);
+        }
+
         static bool AtSpawnPoint(GameObject traffic, System.Collections.Generic.List<Transform> points) =>
             !traffic.activeSelf && points.Any(p => Vector3.Distance(p.position, traffic.transform.position) < 1f);
 
@@ -87,6 +95,10 @@ namespace Game.Tests
             float x = CarX;
             Do(steer, "wait 0.5");
             Assert.Equal(side, Math.Sign(CarX - x));
+            var horn = Car.GetComponents<AudioSource>().Single(a => a.clip != null && a.clip.name == "Horn");
+            Assert.False(horn.isPlaying);
+            Do("tap Horn");
+            Assert.True(horn.isPlaying);
             int speed = Int("Speed");
             Do(releaseGas, "hold Brake", "wait 2");
             Assert.True(Int("Speed") < speed - 30);
@@ -108,10 +120,12 @@ namespace Game.Tests
             Assert.Equal(new Color(0f, 0.3f, 1f), car.carBody.vehicleMesh.materials[0].GetColor("_BaseColor"));
         }
 
-        [Fact]
-        public void NitroBoostsPastTopSpeedWhileItsEnergyLastsThenRefills()
+        [Theory]
+        [InlineData("tap Buttons")]
+        [InlineData("tap Tilt")]
+        public void NitroBoostsPastTopSpeedWhileItsEnergyLastsThenRefills(string layout)
         {
-            StartRace("tap Buttons");
+            StartRace(layout);
             NoSpawns();
             Assert.Null(Find("Fire"));
             Do("hold Gas", "wait 14");
@@ -169,12 +183,12 @@ namespace Game.Tests
             Assert.All(tiles, t => Assert.Equal("DesertTile", t.GetType().Name));
             Do("wait 1");
             Assert.Equal(0f, tiles[0].transform.position.z);
+            // In the lane of one coin a tile: recycled tiles bring their coins back, each counted once.
+            Car.transform.position = new Vector3(2f, Car.transform.position.y, Car.transform.position.z);
             Do("hold Gas", "wait 20");
-            // Every tile passed by the car went to the front: the road is still whole ahead of the car.
-            var z = tiles.Select(t => t.transform.position.z).OrderBy(v => v).ToList();
-            Assert.InRange(z[0], Car.transform.position.z - 50f, Car.transform.position.z + 5f);
-            for (int i = 1; i < z.Count; i++) Assert.Equal(50f, z[i] - z[i - 1], 2);
+            AssertRoadIsWhole();
             Assert.True(Int("Distance") > 6 * 50);
+            Assert.InRange(CoinsMaster.instance.coinsCollected, Int("Distance") / 50 - 1, Int("Distance") / 50 + 1);
         }
 
         [Fact]
@@ -368,14 +382,17 @@ namespace Game.Tests
             Do("wait 2.5");
             Assert.True(Car.GetComponent<BoxCollider>().enabled);
             Assert.True(RaceMaster.instance.IsGameOn && Int("Speed") > 100);
+            // The tiles passed while the car blinked, its collider off, were recycled too.
+            Do("wait 10");
+            AssertRoadIsWhole();
             PlaceObstacle(0f, 40f);
             Until(() => Car.RawDrivingSpeed == 0f);
             Assert.Null(Find("RespawnPopup"));
             Until(() => Find("GameOverPanel") != null);
             int score = RaceMaster.instance.TotalScore;
-            Assert.Equal((RaceMaster.instance.DistanceTraveled / 1000f).ToString("f2"), TextOf("TotalKm"));
             Assert.Equal(score, Profile.highestScoreOneWay);
             Do("wait 60");
+            Assert.Equal((RaceMaster.instance.DistanceTraveled / 1000f).ToString("f2"), TextOf("TotalKm"));
             Assert.Equal(score.ToString(), TextOf("FinalScore"));
             Do("tap ToMenu", "wait 5");
             Assert.Equal(score.ToString(), TextOf("BestOneWay"));
@@ -384,7 +401,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(500, "tap PayRespawn", 0, true)]
         [InlineData(499, "tap PayRespawn", 499, true)]
-        [InlineData(0, "tap VideoRespawn", 0, true)]
+        [InlineData(0, "tap VideoRespawn", 100, true)]
         [InlineData(500, "tap GiveUp", 500, false)]
         [InlineData(500, "wait 3.5", 500, false)]
         public void SecondChanceTakesThePriceOrEndsTheRace(int cash, string choice, int cashAfter, bool goesOn)

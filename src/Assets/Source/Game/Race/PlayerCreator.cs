@@ -170,6 +170,8 @@ namespace Assets.Source.Game.Race
             playerVehicle.carBody.paintColor = playerCarPaintColor;
 
             // />-<\\//> ---- CAR AUDIO ---- />-<\\//>
+            // The horn is the AudioSource that the car's prefab carries, ahead of those added here.
+            playerVehicle.carAudio.hornSource = playerVehicle.GetComponent<AudioSource>();
             playerVehicle.carAudio.engineSource = playerVehicle.gameObject.AddComponent<AudioSource>();
             playerVehicle.carAudio.skidSource = playerVehicle.gameObject.AddComponent<AudioSource>();
             playerVehicle.carAudio.gearBoxSource = playerVehicle.gameObject.AddComponent<AudioSource>();

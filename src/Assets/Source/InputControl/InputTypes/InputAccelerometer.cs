@@ -54,8 +54,8 @@ namespace Assets.Source.InputControl.InputTypes
             }
             else
             {
-                // Uses a fixed 3 rather than the nitro button's multiplier or energy, so the boost
-                // continues while the button is held even with an empty gauge.
+                // The nitro button's multiplier while its gauge lasts, then its ramped button value.
+                nitroMultiplier = InputMaster.instance.nitroButton.NitroMultiplier();
                 driveInput = nitroMultiplier;
             }
         }

@@ -1,3 +1,4 @@
+using Assets.Source.DataControl.Components;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.TileControl.Base;
 using Assets.Source.TileControl.Components;
@@ -80,6 +81,11 @@ namespace Assets.Source.TileControl.System {
             // Tiles disabled elsewhere rejoin the road here.
             if (!tile.gameObject.activeSelf)
                 tile.gameObject.SetActive(true);
+
+            // So do the coins that CoinsMaster hid when the car touched them.
+            foreach (Transform child in tile.GetComponentsInChildren<Transform>(true))
+                if (child.tag == Constants.TAG_COIN)
+                    child.gameObject.SetActive(true);
         }
 
         private void addTileToList(BaseTile tile) {

@@ -154,6 +154,11 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             updateBodyTilt(_control.steerInput);
             updateDashboard();
             updateSounds(_control.driveInput);
+
+            if (_control.isUsingHorn)
+            {
+                playSource(carAudio.hornSource);
+            }
         }
 
         public void OnTriggerEnter(Collider other)

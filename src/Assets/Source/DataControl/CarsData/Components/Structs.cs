@@ -55,5 +55,6 @@ namespace Assets.Source.DataControl.CarsData.Components
     public AudioClip crashSoundClip;
     public AudioSource hitSoundSource;
     public AudioClip hitSoundClip;
+    public AudioSource hornSource;
   }
 }
