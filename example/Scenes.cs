@@ -246,7 +246,8 @@ namespace Example
             ui.oppositeDirScore = Label("OppositeDirScore", dash);
             ui.oppositeDirTime = Label("OppositeDirTime", dash);
             ui.totalScoreText = Label("TotalScore", dash);
-            Label("ScorePopUp", hud, "").gameObject.AddComponent<ScorePopUp>();
+            var scorePopUp = Label("ScorePopUp", hud, "");
+            scorePopUp.gameObject.AddComponent<ScorePopUp>().scoreText = scorePopUp;
             Fps(hud);
 
             ui.pauseMenuButton = Btn("Pause", hud, ui.setPause).gameObject;

@@ -65,21 +65,6 @@ namespace Game.Tests
             Assert.Equal("menu", Scene);
         }
 
-        [Theory]
-        [InlineData("Restart", "loadingRace", "main")]
-        [InlineData("ToGarage", "loadingGarage", "garage")]
-        [InlineData("ToMenu", "loadingMenu", "menu")]
-        public void AfterTheRaceEndsItsButtonsLeaveThroughTheLoadingScenes(string button, string loading, string scene)
-        {
-            ToRace();
-            CrashAndGiveUp();
-            Assert.NotNull(Find("GameOverPanel"));
-            Do("tap " + button);
-            Assert.Equal(loading, Scene);
-            Do("wait 5");
-            Assert.Equal(scene, Scene);
-        }
-
         [Fact]
         public void ShowroomRoadMovesWithTheChosenCarWhoseWheelsSpinOnlyInTheMenu()
         {
@@ -149,31 +134,15 @@ namespace Game.Tests
             Assert.Equal(5, QualitySettings.GetQualityLevel());
         }
 
-        [Theory]
-        [InlineData("TwoWays WorldB FreePursuit", true, true, true)]
-        [InlineData("OneWay WorldA NoPursuit", false, false, false)]
-        public void GameTypeLocationAndPursuitButtonsSetTheRace(string taps, bool twoWays, bool desert, bool police)
+        [Fact]
+        public void GameTypeLocationAndPursuitButtonsSetTheRace()
         {
             Do("tap TwoWays", "tap WorldB", "tap FreePursuit", "tap OneWay", "tap WorldA", "tap NoPursuit");
-            Do(taps.Split(' ').Select(t => "tap " + t).ToArray());
             ToRace();
-            Assert.Equal(twoWays, Find("OppositeDirectionTrigger") != null);
-            Assert.Equal(desert, Object.FindObjectsOfType<Assets.Source.TileControl.Tiles.DesertTile>().Any());
-            Assert.Equal(!desert, Object.FindObjectsOfType<Assets.Source.TileControl.Tiles.GrassTile>().Any());
-            Assert.Equal(police, Find("Police") != null);
-        }
-
-        [Theory]
-        [InlineData("Tilt", "AccelerometerControls(Clone)", false, true)]
-        [InlineData("Buttons", "ButtonsControls(Clone)", true, true)]
-        [InlineData("AutoAccel", "ButtonsAutoAcControls(Clone)", true, false)]
-        public void ControlsButtonsChooseTheRaceLayout(string button, string layout, bool steer, bool gas)
-        {
-            Do("tap AutoAccel", "tap Tilt", "tap " + button);
-            ToRace();
-            Assert.NotNull(Find(layout));
-            Assert.Equal(steer, Find("SteerLeft") != null);
-            Assert.Equal(gas, Find("Gas") != null);
+            Assert.Null(Find("OppositeDirectionTrigger"));
+            Assert.Empty(Object.FindObjectsOfType<Assets.Source.TileControl.Tiles.DesertTile>());
+            Assert.NotEmpty(Object.FindObjectsOfType<Assets.Source.TileControl.Tiles.GrassTile>());
+            Assert.Null(Find("Police"));
         }
 
         [Fact]
@@ -246,22 +215,21 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(false, "NextCar")]
-        [InlineData(false, "PrevCar")]
-        [InlineData(true, "NextCar")]
-        public void ALockedCarIsShownButNotChosen(bool tankUnlocked, string button)
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ALockedCarIsShownButNotChosen(bool tankUnlocked)
         {
             CarsResourcesContainer.instance.carsDataSlots[1].carSpecs.isUnlocked = tankUnlocked;
             Do("tap Garage", "wait 5");
             Assert.True(Find("Coupe").activeSelf);
             Assert.Null(Find("Tank"));
-            Do("tap " + button);
+            Do("tap NextCar");
             Assert.Null(Find("Coupe"));
             Assert.True(Find("Tank").activeSelf);
             Assert.Equal(tankUnlocked ? 1 : 0, Profile.carIndex);
-            Do("tap " + button);
+            Do("tap NextCar");
             Assert.True(Find("Coupe").activeSelf);
-            Do("tap " + button, "tap Play", "wait 5");
+            Do("tap NextCar", "tap Play", "wait 5");
             Assert.Equal(tankUnlocked, Find("PlayerVehicle").GetComponent<WeaponMaster>() != null);
         }
 

@@ -12,8 +12,7 @@ namespace Assets.Source.Containers
         public static ContainerMaster instance;
 
         /// <summary>
-        /// Parent of the traffic pools; without one set in the scene the master's own transform is
-        /// used.
+        /// Parent of the traffic pools.
         /// </summary>
         public Transform trafficContainer;
 
@@ -32,11 +31,6 @@ namespace Assets.Source.Containers
             }
 
             instance = this;
-
-            if (trafficContainer == null)
-            {
-                trafficContainer = transform;
-            }
         }
     }
 }

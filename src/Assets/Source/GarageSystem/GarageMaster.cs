@@ -70,13 +70,7 @@ namespace Assets.Source.GarageSystem
         #region Initialization
         private void initializeGarage()
         {
-            if (carStand == null)
-            {
-                Debug.LogError("Car stand is null");
-                carStand = transform;
-            }
-            if (popUpPanel == null) Debug.LogError("Pop-up panel is null");
-            else if (popUpPanel.gameObject.activeSelf) popUpPanel.gameObject.SetActive(false);
+            popUpPanel.gameObject.SetActive(false);
 
             _spawner = new GarageSpawner();
             _synchronizer = new GarageSynchronizer();
@@ -85,12 +79,6 @@ namespace Assets.Source.GarageSystem
             // The spawner returns null when there are no slots.
             _cars = _spawner.createBodiesObject(carStand) ?? new List<GarageCar>();
             _paints = _spawner.createPaintsObjects(carStand) ?? new List<GaragePaint>();
-
-            if (_cars.Count == 0)
-            {
-                Debug.LogError("No cars to show in the garage");
-                return;
-            }
 
             // The spawner keeps the world origin; the cars are set onto the stand.
             foreach (GarageCar car in _cars)
@@ -121,8 +109,7 @@ namespace Assets.Source.GarageSystem
 
             GarageCar car = _cars[index];
             car.visibleWheels((byte)ProfileDataContainer.instance.wheelsIndex);
-            if (_paints.Count > 0)
-                car.setPaint(_paints[ProfileDataContainer.instance.colorIndex].paintColor);
+            car.setPaint(_paints[ProfileDataContainer.instance.colorIndex].paintColor);
         }
 
         /// <summary>
@@ -131,8 +118,6 @@ namespace Assets.Source.GarageSystem
         /// </summary>
         private void switchCar(object direction)
         {
-            if (_cars.Count == 0) return;
-
             int count = _cars.Count;
             int step = Convert.ToInt32(direction);
             _shownCarIndex = ((_shownCarIndex + step) % count + count) % count;
@@ -156,11 +141,8 @@ namespace Assets.Source.GarageSystem
 
             _synchronizer.updateVehicleCreatorBodyResource(car.gameObject);
 
-            if (profile.wheelsIndex < car.wheelsFL.Count)
-                _synchronizer.updateVehicleCreatorWheelResource(car.wheelsFL[profile.wheelsIndex]);
-
-            if (profile.colorIndex < _paints.Count)
-                _synchronizer.updateVehicleCreatorPaintResource(_paints[profile.colorIndex].gameObject);
+            _synchronizer.updateVehicleCreatorWheelResource(car.wheelsFL[profile.wheelsIndex]);
+            _synchronizer.updateVehicleCreatorPaintResource(_paints[profile.colorIndex].gameObject);
 
             CarSpecifications carSpecs = _synchronizer.synchronizeCarSpecs((byte)profile.carIndex);
             _synchronizer.updateVehicleCreatorSpecsResources(carSpecs.speed, carSpecs.handling, carSpecs.braking);
@@ -175,12 +157,6 @@ namespace Assets.Source.GarageSystem
         private void selectPaint(object slotIndex)
         {
             int index = Convert.ToInt32(slotIndex);
-            if (index < 0 || index >= _paints.Count)
-            {
-                Debug.LogWarning("Paint slot " + index + " is not in the garage");
-                return;
-            }
-
             PaintSpecifications paintSpecs = _synchronizer.synchronizePaints((byte)index);
             if (paintSpecs.isUnlocked)
             {
@@ -204,8 +180,6 @@ namespace Assets.Source.GarageSystem
 
         private void openPurchasePopUp(int index, PaintSpecifications paintSpecs)
         {
-            if (popUpPanel == null) return;
-
             _pendingPaintIndex = index;
             popUpPanel.gameObject.SetActive(true);
             popUpPanel.setPanelData(paintSpecs);
@@ -214,7 +188,7 @@ namespace Assets.Source.GarageSystem
         private void closePurchasePopUp()
         {
             _pendingPaintIndex = -1;
-            if (popUpPanel != null && popUpPanel.gameObject.activeSelf)
+            if (popUpPanel.gameObject.activeSelf)
                 popUpPanel.gameObject.SetActive(false);
         }
         #endregion
@@ -229,8 +203,6 @@ namespace Assets.Source.GarageSystem
         {
             int index = _pendingPaintIndex;
             closePurchasePopUp();
-
-            if (index < 0 || index >= _paints.Count) return;
 
             if (_merchant.purchasePaint((byte)index))
             {

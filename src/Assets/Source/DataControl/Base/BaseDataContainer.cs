@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 
@@ -52,21 +51,13 @@ namespace Assets.Source.DataControl.Base
         /// </summary>
         protected static void writeDataFile<T>(string fileName, T data)
         {
-            string path = getDataFilePath(fileName);
-            try
-            {
-                Directory.CreateDirectory(Application.persistentDataPath);
-                File.WriteAllText(path, JsonUtility.ToJson(data));
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(string.Format("Data file '{0}' was not saved: {1}", path, e.Message));
-            }
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(getDataFilePath(fileName), JsonUtility.ToJson(data));
         }
 
         /// <summary>
-        /// Reads the named JSON file into data. False when there is no file or it cannot be read,
-        /// so the caller builds fresh data instead.
+        /// Reads the named JSON file into data. False when there is no file yet, so the caller
+        /// builds fresh data instead.
         /// </summary>
         protected static bool readDataFile<T>(string fileName, out T data)
         {
@@ -74,16 +65,8 @@ namespace Assets.Source.DataControl.Base
             string path = getDataFilePath(fileName);
             if (!File.Exists(path)) return false;
 
-            try
-            {
-                data = JsonUtility.FromJson<T>(File.ReadAllText(path));
-            }
-            catch (Exception e)
-            {
-                Debug.LogWarning(string.Format("Data file '{0}' is unreadable and is replaced: {1}", path, e.Message));
-                return false;
-            }
-            return data != null;
+            data = JsonUtility.FromJson<T>(File.ReadAllText(path));
+            return true;
         }
         #endregion
     }

@@ -137,17 +137,11 @@ namespace Assets.Source.DataControl.GameData
 
         #region Public methods
         /// <summary>
-        /// A random tile prefab of the chosen world; null, with an error, if that world has none.
+        /// A random tile prefab of the chosen world.
         /// </summary>
         public BaseTile getTile()
         {
             List<BaseTile> tiles = (worldType == WORLD_TYPE.WORLD_B) ? worldBTiles : worldATiles;
-
-            if (tiles == null || tiles.Count == 0)
-            {
-                Debug.LogError("No tiles found for world '" + worldType + "'");
-                return null;
-            }
 
             return tiles[Random.Range(0, tiles.Count)];
         }

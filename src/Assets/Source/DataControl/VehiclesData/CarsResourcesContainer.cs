@@ -47,8 +47,7 @@ namespace Assets.Source.DataControl.VehiclesData
         }
 
         /// <summary>
-        /// Writes the saved specs back into the slots, index by index. A file made for more or
-        /// fewer slots applies only to the slots both have; the others keep the designer's values.
+        /// Writes the saved specs back into the slots, index by index.
         /// </summary>
         public override void loadContainer()
         {
@@ -61,35 +60,19 @@ namespace Assets.Source.DataControl.VehiclesData
 
             _carsData = data;
 
-            if (data.cars != null)
-            {
-                int count = Mathf.Min(carsDataSlots.Length, data.cars.Length);
-                for (int i = 0; i < count; i++)
-                    carsDataSlots[i].carSpecs = data.cars[i];
-            }
+            for (int i = 0; i < carsDataSlots.Length; i++)
+                carsDataSlots[i].carSpecs = data.cars[i];
 
-            if (data.wheels != null)
-            {
-                int count = Mathf.Min(wheelsDataSlots.Length, data.wheels.Length);
-                for (int i = 0; i < count; i++)
-                    wheelsDataSlots[i].wheelSpecs = data.wheels[i];
-            }
+            for (int i = 0; i < wheelsDataSlots.Length; i++)
+                wheelsDataSlots[i].wheelSpecs = data.wheels[i];
 
-            if (data.paints != null)
+            for (int i = 0; i < paintDataSlots.Length; i++)
             {
-                int count = Mathf.Min(paintDataSlots.Length, data.paints.Length);
-                for (int i = 0; i < count; i++)
-                {
-                    PaintDataSlotExtended paint = data.paints[i];
-                    // A saved paint with no colour gets the default one.
-                    if (isColorEmpty(paint))
-                        paint = withDefaultColor(paint.isUlocked);
-
-                    paintDataSlots[i].paintObject.garagePaintColor = new Color(paint.red, paint.green, paint.blue, paint.alpha);
-                    paintDataSlots[i].paintSpecs.isUnlocked = paint.isUlocked;
-                    // As GarageSynchronizer.unlockPaint does, an unlocked paint costs nothing.
-                    if (paint.isUlocked) paintDataSlots[i].paintSpecs.price = 0;
-                }
+                PaintDataSlotExtended paint = data.paints[i];
+                paintDataSlots[i].paintObject.garagePaintColor = new Color(paint.red, paint.green, paint.blue, paint.alpha);
+                paintDataSlots[i].paintSpecs.isUnlocked = paint.isUlocked;
+                // As GarageSynchronizer.unlockPaint does, an unlocked paint costs nothing.
+                if (paint.isUlocked) paintDataSlots[i].paintSpecs.price = 0;
             }
         }
 
@@ -106,8 +89,6 @@ namespace Assets.Source.DataControl.VehiclesData
         /// </summary>
         private void storeContainerData()
         {
-            if (_carsData == null) _carsData = new CarsSaveData();
-
             _carsData.cars = new CarSpecifications[carsDataSlots.Length];
             for (int i = 0; i < carsDataSlots.Length; i++)
                 _carsData.cars[i] = carsDataSlots[i].carSpecs;

@@ -34,20 +34,17 @@ namespace Assets.Source.Game.Components
             #region Check if game is on
             if (RaceMaster.instance.IsGameOn == false) return;
             #endregion
-            if (RaceMaster.instance.playerCarReference != null)
+            if (isAtHighSpeed())
             {
-                if (isAtHighSpeed())
-                {
-                    // Score rate is per second: increment 10 over 0.5 s adds 5.
-                    _highSpeedScore += (_scoreIncrementValue * Time.deltaTime);
-                    _highSpeedTime += Time.deltaTime;
-                    _highSpeedPermanentlyTime += Time.deltaTime;
-                }
-                else
-                {
-                    // Dropping below the speed breaks the stretch; score and total time are kept.
-                    _highSpeedPermanentlyTime = 0f;
-                }
+                // Score rate is per second: increment 10 over 0.5 s adds 5.
+                _highSpeedScore += (_scoreIncrementValue * Time.deltaTime);
+                _highSpeedTime += Time.deltaTime;
+                _highSpeedPermanentlyTime += Time.deltaTime;
+            }
+            else
+            {
+                // Dropping below the speed breaks the stretch; score and total time are kept.
+                _highSpeedPermanentlyTime = 0f;
             }
         }
 
@@ -70,7 +67,7 @@ namespace Assets.Source.Game.Components
         /// </summary>
         public float getHighSpeedPermanentlyTime()
         {
-            if (RaceMaster.instance.playerCarReference == null || !isAtHighSpeed())
+            if (!isAtHighSpeed())
             {
                 return 0f;
             }

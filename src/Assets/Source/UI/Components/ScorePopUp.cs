@@ -13,7 +13,7 @@ namespace Assets.Source.UI.Components
         public static ScorePopUp instance;
 
         /// <summary>
-        /// The text to show the score on; the Text on this object when left empty.
+        /// The text to show the score on.
         /// </summary>
         public Text scoreText;
 
@@ -29,12 +29,6 @@ namespace Assets.Source.UI.Components
         public void Awake()
         {
             instance = this;
-
-            if (scoreText == null)
-            {
-                scoreText = GetComponent<Text>();
-            }
-
             clearScore();
         }
 
@@ -66,11 +60,7 @@ namespace Assets.Source.UI.Components
         private void clearScore()
         {
             _showTimer = 0f;
-
-            if (scoreText != null)
-            {
-                scoreText.text = string.Empty;
-            }
+            scoreText.text = string.Empty;
         }
         #endregion
     }

@@ -136,7 +136,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         /// </summary>
         public void Update()
         {
-            if (RaceMaster.instance == null || !RaceMaster.instance.IsGameOn || _isCrashed)
+            if (!RaceMaster.instance.IsGameOn || _isCrashed)
             {
                 stopSource(carAudio.engineSource);
                 stopSource(carAudio.skidSource);
@@ -214,11 +214,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         /// </summary>
         private void applyPaint()
         {
-            if (carBody.vehicleMesh == null)
-            {
-                return;
-            }
-
             foreach (Material mat in carBody.vehicleMesh.materials)
             {
                 if (mat.name == "BodyMeshColor (Instance)")
@@ -230,10 +225,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
 
         private void initializeBody()
         {
-            if (carBody.vehicleBodyTransform != null)
-            {
-                _bodyInitialRotation = carBody.vehicleBodyTransform.localRotation;
-            }
+            _bodyInitialRotation = carBody.vehicleBodyTransform.localRotation;
         }
 
         private void initializeAudio()
@@ -354,11 +346,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         /// </summary>
         private void updateWheels(float steer)
         {
-            if (carWheels.axles == null)
-            {
-                return;
-            }
-
             float turnAngle = steer * carWheels.wheelTurnAngle;
 
             foreach (Axle axle in carWheels.axles)
@@ -370,11 +357,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
 
         private void updateWheel(WheelObject wheel, Axle.AXLE axleType, float turnAngle)
         {
-            if (wheel == null)
-            {
-                return;
-            }
-
             wheel.spinWheel(RawDrivingSpeed);
 
             if (axleType == Axle.AXLE.FRONT)
@@ -389,11 +371,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         /// </summary>
         private void updateBodyTilt(float steer)
         {
-            if (carBody.vehicleBodyTransform == null)
-            {
-                return;
-            }
-
             float averageAcceleration = getAverageAcceleration();
             float accelerationAmount = averageAcceleration > 0f
                 ? Mathf.Clamp(_acceleration / averageAcceleration, -1f, 1f)
@@ -424,27 +401,24 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         {
             AudioSource engine = carAudio.engineSource;
 
-            if (engine != null)
+            if (Time.timeScale > 0f)
             {
-                if (Time.timeScale > 0f)
+                engine.pitch = Mathf.Lerp(minEnginePitch, maxEnginePitch, getGearFraction());
+                if (!engine.isPlaying)
                 {
-                    engine.pitch = Mathf.Lerp(minEnginePitch, maxEnginePitch, getGearFraction());
-                    if (!engine.isPlaying)
-                    {
-                        engine.Play();
-                    }
+                    engine.Play();
                 }
-                else
-                {
-                    stopSource(engine);
-                }
+            }
+            else
+            {
+                stopSource(engine);
             }
 
             bool isSkidding = drive <= -skidBrakeInput && RealDrivingSpeed >= skidMinRealSpeed && Time.timeScale > 0f;
 
             if (isSkidding)
             {
-                if (carAudio.skidSource != null && !carAudio.skidSource.isPlaying)
+                if (!carAudio.skidSource.isPlaying)
                 {
                     carAudio.skidSource.Play();
                 }
@@ -487,11 +461,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
 
         private void setUpSource(AudioSource source, AudioClip clip, bool loop)
         {
-            if (source == null)
-            {
-                return;
-            }
-
             source.playOnAwake = false;
             source.loop = loop;
             if (clip != null)
@@ -502,15 +471,12 @@ namespace Assets.Source.Vehicles.PlayerVehicle
 
         private void playSource(AudioSource source)
         {
-            if (source != null)
-            {
-                source.Play();
-            }
+            source.Play();
         }
 
         private void stopSource(AudioSource source)
         {
-            if (source != null && source.isPlaying)
+            if (source.isPlaying)
             {
                 source.Stop();
             }
