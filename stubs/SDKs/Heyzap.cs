@@ -17,7 +17,6 @@ namespace Heyzap
 
     public static class HZInterstitialAd
     {
-        public static bool IsAvailable() => true;
         public static void Show() => UnityEngine.Debug.Log("Heyzap: interstitial ad shown");
     }
 

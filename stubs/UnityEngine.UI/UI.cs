@@ -16,8 +16,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {
@@ -70,10 +68,7 @@ namespace UnityEngine.UI
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
-    public class Image : MaskableGraphic
-    {
-        public Sprite sprite;
-    }
+    public class Image : MaskableGraphic { }
 
     public struct ColorBlock
     {
@@ -82,7 +77,6 @@ namespace UnityEngine.UI
         public Color pressedColor;
         public Color disabledColor;
         public float colorMultiplier;
-        public float fadeDuration;
     }
 
     public class Selectable : UIBehaviour

@@ -31,11 +31,7 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1f;
-        public Color color = Color.white;
-    }
+    public class Light : Behaviour { }
 
     public class LensFlare : Behaviour
     {
@@ -61,8 +57,6 @@ namespace UnityEngine
             name = source.name;
             foreach (var pair in source.colors) colors[pair.Key] = pair.Value;
         }
-
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
         public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
         public void SetColor(string name, Color value) { colors[name] = value; }

@@ -38,7 +38,6 @@ namespace UnityEngine
         static int deferDepth;
 
         internal static double time;
-        internal static double unscaledTime;
 
         /// <summary>Real seconds of one frame.</summary>
         public static float frameTime = 1f / 60f;
@@ -66,7 +65,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = frameTime;
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
-            unscaledTime += frameTime;
             Physics.processTriggers();
             for (int pass = 0; pass < 20; pass++)
             {
@@ -124,7 +122,7 @@ namespace UnityEngine
             pendingScene = null;
             pendingOperation = null;
             activeScene = new SceneData { name = "" };
-            time = unscaledTime = 0;
+            time = 0;
             Time.timeScale = 1f;
             Time.frameCount = 0;
             Time.deltaTime = Time.unscaledDeltaTime = 0f;
@@ -514,11 +512,7 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time => (float)Engine.time;
-        public static float unscaledTime => (float)Engine.unscaledTime;
-        public static float realtimeSinceStartup => (float)Engine.unscaledTime;
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         static float scale = 1f;
 
@@ -548,9 +542,7 @@ namespace UnityEngine
         public static void LogWarning(object message) => Engine.log(LogType.Warning, message?.ToString() ?? "Null");
         public static void LogError(object message) => Engine.log(LogType.Error, message?.ToString() ?? "Null");
         public static void LogException(Exception exception) => Engine.log(LogType.Exception, exception.ToString());
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static class Application
@@ -629,10 +621,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { DeleteKey(key); data.ints[key] = value; }
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static void SetFloat(string key, float value) { DeleteKey(key); data.floats[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) => data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        public static void SetString(string key, string value) { DeleteKey(key); data.strings[key] = value; }
-        public static string GetString(string key, string defaultValue = "") => data.strings.TryGetValue(key, out string v) ? v : defaultValue;
         public static bool HasKey(string key) => data.ints.ContainsKey(key) || data.floats.ContainsKey(key) || data.strings.ContainsKey(key);
 
         public static void DeleteKey(string key)

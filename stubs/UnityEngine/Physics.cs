@@ -58,7 +58,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1f;
         public bool useGravity = true;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
@@ -67,9 +66,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
@@ -109,7 +105,7 @@ namespace UnityEngine
                 if (inside(ray.origin, min, max)) continue;
                 if (!slab(ray, min, max, out float distance) || distance > maxDistance || distance >= best) continue;
                 best = distance;
-                hitInfo = new RaycastHit { collider = c, distance = distance, point = ray.GetPoint(distance) };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }
