@@ -71,12 +71,6 @@ public class InApps : MonoBehaviour
     /// </summary>
     private void sendEvent(GameEvent gameEvent, string productId)
     {
-        if (SDK.Instance == null)
-        {
-            Debug.Log("SDK not available");
-            return;
-        }
-
         Dictionary<string, object> eventData = new Dictionary<string, object>();
         eventData.Add("product", productId);
         SDK.Instance.SendEvent(gameEvent, eventData);

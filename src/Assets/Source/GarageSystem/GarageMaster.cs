@@ -188,8 +188,7 @@ namespace Assets.Source.GarageSystem
         private void closePurchasePopUp()
         {
             _pendingPaintIndex = -1;
-            if (popUpPanel.gameObject.activeSelf)
-                popUpPanel.gameObject.SetActive(false);
+            popUpPanel.gameObject.SetActive(false);
         }
         #endregion
 

@@ -196,8 +196,6 @@ namespace Assets.Source.DataControl.GameData
         /// </summary>
         private void storeContainerData()
         {
-            if (_gameData == null) _gameData = new GameSaveData();
-
             _gameData.gameType = gameType;
             _gameData.worldType = worldType;
             _gameData.policePursuit = policePursuit;

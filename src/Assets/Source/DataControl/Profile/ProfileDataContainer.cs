@@ -96,8 +96,6 @@ namespace Assets.Source.DataControl.Profile
         /// </summary>
         private void storeContainerData()
         {
-            if (_profileData == null) _profileData = new ProfileSaveData();
-
             _profileData.userCash = userCash;
             _profileData.carIndex = carIndex;
             _profileData.colorIndex = colorIndex;

@@ -34,15 +34,7 @@ namespace Assets.Source.UI.Components
         /// </summary>
         private void closePopUp()
         {
-            PopUpAddCash popUp = GetComponentInParent<PopUpAddCash>();
-            if (popUp != null)
-            {
-                Destroy(popUp.gameObject);
-            }
-            else
-            {
-                Debug.LogError("Cancel button is not on a PopUpAddCash");
-            }
+            Destroy(GetComponentInParent<PopUpAddCash>().gameObject);
         }
     }
 }

@@ -35,15 +35,7 @@ namespace Assets.Source.UI.Components
         /// </summary>
         private void closePopUp()
         {
-            PopUpAddCash popUp = GetComponentInParent<PopUpAddCash>();
-            if (popUp != null)
-            {
-                Destroy(popUp.gameObject);
-            }
-            else
-            {
-                Debug.LogError("Confirm button is not on a PopUpAddCash");
-            }
+            Destroy(GetComponentInParent<PopUpAddCash>().gameObject);
         }
     }
 }

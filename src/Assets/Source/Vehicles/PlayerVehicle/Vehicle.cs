@@ -122,9 +122,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         /// </summary>
         public void Start()
         {
-            RawDrivingSpeed = 0f;
-            GameDataContainer.instance.tilesMoveSpeed = 0f;
-
             applyPaint();
             initializeBody();
             initializeAudio();
@@ -157,7 +154,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
 
             if (_control.isUsingHorn)
             {
-                playSource(carAudio.hornSource);
+                carAudio.hornSource.Play();
             }
         }
 
@@ -199,7 +196,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
 
             stopSource(carAudio.engineSource);
             stopSource(carAudio.skidSource);
-            playSource(carAudio.crashSoundSource);
+            carAudio.crashSoundSource.Play();
 
             Dictionary<string, object> data = new Dictionary<string, object>();
             data.Add("speed", speed);
@@ -320,7 +317,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             CurrentRealGear = gear;
             IsChangingGear = true;
             _shiftTimer = shiftTime;
-            playSource(carAudio.gearBoxSource);
+            carAudio.gearBoxSource.Play();
         }
 
         /// <summary>
@@ -469,11 +466,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             }
         }
 
-        private void playSource(AudioSource source)
-        {
-            source.Play();
-        }
-
         private void stopSource(AudioSource source)
         {
             if (source.isPlaying)
@@ -486,7 +478,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         #region Events Methods
         void receiveHit()
         {
-            playSource(carAudio.hitSoundSource);
+            carAudio.hitSoundSource.Play();
         }
 
         /// <summary>
