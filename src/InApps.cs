@@ -19,11 +19,11 @@ public class InApps : MonoBehaviour
     /// </summary>
     public string[] productIds = { "cash_pack_small", "cash_pack_medium", "cash_pack_big" };
 
+    /// <summary>
+    /// A copy of the SDK object is destroyed by SDK before this runs.
+    /// </summary>
     void Awake()
     {
-        // A copy of the SDK object is destroyed by SDK; only the live one is the instance.
-        if (Instance != null && Instance != this) return;
-
         Instance = this;
     }
 

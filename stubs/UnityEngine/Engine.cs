@@ -592,8 +592,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
-            public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
         static Store store;
@@ -601,7 +599,7 @@ namespace UnityEngine
 
         static string file => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
-        static Store data
+        static Dictionary<string, int> data
         {
             get
             {
@@ -612,23 +610,16 @@ namespace UnityEngine
                         ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file), JsonUtility.options)
                         : new Store();
                 }
-                return store;
+                return store.ints;
             }
         }
 
         internal static void forget() { store = null; }
 
-        public static void SetInt(string key, int value) { DeleteKey(key); data.ints[key] = value; }
+        public static void SetInt(string key, int value) { data[key] = value; }
         public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static bool HasKey(string key) => data.ints.ContainsKey(key) || data.floats.ContainsKey(key) || data.strings.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            data.ints.Remove(key);
-            data.floats.Remove(key);
-            data.strings.Remove(key);
-        }
+        public static int GetInt(string key, int defaultValue) => data.TryGetValue(key, out int v) ? v : defaultValue;
+        public static bool HasKey(string key) => data.ContainsKey(key);
 
         public static void Save()
         {
@@ -658,10 +649,7 @@ namespace UnityEngine
             }
         };
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint) =>
-            JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions(options) { WriteIndented = prettyPrint });
+        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
     }

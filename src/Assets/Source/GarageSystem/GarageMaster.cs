@@ -205,8 +205,6 @@ namespace Assets.Source.GarageSystem
 
             if (_merchant.purchasePaint((byte)index))
             {
-                _paints[index].isUnlocked = true;
-                _paints[index].price = 0;
                 applyPaint(index);
             }
         }

@@ -22,14 +22,12 @@ namespace Assets.Source.GarageSystem
 
         #region Purchases
         /// <summary>
-        /// Buys the paint of the given slot. True when the paint is unlocked afterwards (bought
-        /// now or already owned); false when the cash is short.
+        /// Buys the locked paint of the given slot. True when it is bought; false when the cash is
+        /// short.
         /// </summary>
         public bool purchasePaint(byte paintIndex)
         {
             PaintSpecifications paintSpecs = _synchronizer.synchronizePaints(paintIndex);
-            if (paintSpecs.isUnlocked) return true;
-
             if (!chargeUserCash(paintSpecs.price)) return false;
 
             _synchronizer.unlockPaint(paintIndex);

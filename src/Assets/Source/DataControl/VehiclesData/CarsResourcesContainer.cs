@@ -101,28 +101,14 @@ namespace Assets.Source.DataControl.VehiclesData
             for (int i = 0; i < paintDataSlots.Length; i++)
             {
                 Color color = paintDataSlots[i].paintObject.garagePaintColor;
-                PaintDataSlotExtended paint = new PaintDataSlotExtended(color.r, color.g, color.b, color.a,
-                                                                         paintDataSlots[i].paintSpecs.isUnlocked);
                 // A slot whose colour was never set is saved with the default one.
-                if (isColorEmpty(paint))
-                    paint = withDefaultColor(paint.isUlocked);
+                if (color.r == 0f && color.g == 0f && color.b == 0f && color.a == 0f)
+                    color = new Color(Constants.DEFAULT_COLOR_RED_VAL, Constants.DEFAULT_COLOR_GREEN_VAL,
+                                      Constants.DEFAULT_COLOR_BLUE_VAL, Constants.DEFAULT_COLOR_ALPHA_VAL);
 
-                _carsData.paints[i] = paint;
+                _carsData.paints[i] = new PaintDataSlotExtended(color.r, color.g, color.b, color.a,
+                                                                paintDataSlots[i].paintSpecs.isUnlocked);
             }
-        }
-
-        private static bool isColorEmpty(PaintDataSlotExtended paint)
-        {
-            return paint.red == 0f && paint.green == 0f && paint.blue == 0f && paint.alpha == 0f;
-        }
-
-        private static PaintDataSlotExtended withDefaultColor(bool isUnlocked)
-        {
-            return new PaintDataSlotExtended(Constants.DEFAULT_COLOR_RED_VAL,
-                                             Constants.DEFAULT_COLOR_GREEN_VAL,
-                                             Constants.DEFAULT_COLOR_BLUE_VAL,
-                                             Constants.DEFAULT_COLOR_ALPHA_VAL,
-                                             isUnlocked);
         }
         #endregion
     }

@@ -39,7 +39,7 @@ namespace Assets.Source.Game.Race
         /// </summary>
         void receiveCoin(GameObject coin)
         {
-            if (coin == null || !coin.activeSelf)
+            if (!coin.activeSelf)
             {
                 return;
             }

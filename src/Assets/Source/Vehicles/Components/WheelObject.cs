@@ -32,11 +32,7 @@ namespace Assets.Source.Vehicles.Components
     public void setRootTransform(Transform root)
     {
       _rootTransform = root;
-
-      if (_rootTransform != null)
-      {
-        _rootInitialRotation = _rootTransform.localRotation;
-      }
+      _rootInitialRotation = _rootTransform.localRotation;
     }
 
     /// <summary>
@@ -53,16 +49,11 @@ namespace Assets.Source.Vehicles.Components
     }
 
     /// <summary>
-    /// Turns the root about its local Y by the angle (degrees) from its straight-ahead pose; a
-    /// wheel with no root is not steered, since turning the wheel itself would undo its spin.
+    /// Turns the root about its local Y by the angle (degrees) from its straight-ahead pose, so
+    /// the wheel's own spin is left alone.
     /// </summary>
     public void steerWheel(float angle)
     {
-      if (_rootTransform == null)
-      {
-        return;
-      }
-
       _rootTransform.localRotation = _rootInitialRotation * Quaternion.Euler(0f, angle, 0f);
     }
     #endregion

@@ -135,8 +135,8 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         {
             if (!RaceMaster.instance.IsGameOn || _isCrashed)
             {
-                stopSource(carAudio.engineSource);
-                stopSource(carAudio.skidSource);
+                carAudio.engineSource.Stop();
+                carAudio.skidSource.Stop();
                 return;
             }
 
@@ -194,8 +194,8 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             GameDataContainer.instance.tilesMoveSpeed = 0f;
             carDashboard.actualRealSpeed = 0;
 
-            stopSource(carAudio.engineSource);
-            stopSource(carAudio.skidSource);
+            carAudio.engineSource.Stop();
+            carAudio.skidSource.Stop();
             carAudio.crashSoundSource.Play();
 
             Dictionary<string, object> data = new Dictionary<string, object>();
@@ -408,7 +408,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             }
             else
             {
-                stopSource(engine);
+                engine.Stop();
             }
 
             bool isSkidding = drive <= -skidBrakeInput && RealDrivingSpeed >= skidMinRealSpeed && Time.timeScale > 0f;
@@ -422,7 +422,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             }
             else
             {
-                stopSource(carAudio.skidSource);
+                carAudio.skidSource.Stop();
             }
         }
 
@@ -463,14 +463,6 @@ namespace Assets.Source.Vehicles.PlayerVehicle
             if (clip != null)
             {
                 source.clip = clip;
-            }
-        }
-
-        private void stopSource(AudioSource source)
-        {
-            if (source.isPlaying)
-            {
-                source.Stop();
             }
         }
         #endregion
