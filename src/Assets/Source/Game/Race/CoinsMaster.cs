@@ -39,11 +39,6 @@ namespace Assets.Source.Game.Race
         /// </summary>
         void receiveCoin(GameObject coin)
         {
-            if (!coin.activeSelf)
-            {
-                return;
-            }
-
             coinsCollected += 1;
             coin.SetActive(false);
         }

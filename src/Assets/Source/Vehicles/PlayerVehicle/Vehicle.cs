@@ -460,10 +460,7 @@ namespace Assets.Source.Vehicles.PlayerVehicle
         {
             source.playOnAwake = false;
             source.loop = loop;
-            if (clip != null)
-            {
-                source.clip = clip;
-            }
+            source.clip = clip;
         }
         #endregion
 
