@@ -16,8 +16,8 @@ public class CameraType : MonoBehaviour
     private void OnEnable()
     {
         // The top-down view does not follow the car sideways; other views snap to the car's x when
-        // enabled.
-        if (cameraView != SettingsDataContainer.CAMERA_VIEW.UPTODOWN) InitVehiclePos();
+        // enabled, or in Update once the car is assigned.
+        if (playerCar != null && cameraView != SettingsDataContainer.CAMERA_VIEW.UPTODOWN) InitVehiclePos();
     }
 
     private void OnDisable()

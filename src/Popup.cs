@@ -25,7 +25,19 @@ public class Popup : MonoBehaviour {
 
     bool isBuyingCashNow;
 
+    bool isClosing;
+
+    float _counterStart;
+
+    void Awake() {
+        _counterStart = counterValue;
+    }
+
 	void OnEnable() {
+        // Each showing starts a full countdown with the shop closed.
+        counterValue = _counterStart;
+        isBuyingCashNow = false;
+        isClosing = false;
         _respawnPrice = Assets.Source.DataControl.GamePreferences.GamePrefsContainer.instance.respawnPrice;
         priceText.text = _respawnPrice.ToString();
         // Starts collapsed so ShowPopup can grow it in 0.1 steps, one per frame.
@@ -44,8 +56,9 @@ public class Popup : MonoBehaviour {
             counterSlider.value = 0;
         }
 
-        // Running out of time ends the race unless the cash shop was opened from this popup.
-        if (counterValue < 0 && !isBuyingCashNow) {
+        // Running out of time ends the race, once, unless the cash shop was opened from this popup.
+        if (counterValue < 0 && !isBuyingCashNow && !isClosing) {
+            isClosing = true;
             GameOverBtn();
             StartCoroutine(ClosePopup());
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,6 +18,6 @@ public class TotalDistanceToKM : MonoBehaviour
         // Converts once: after the first pass the text holds a decimal point, so it is not parsed
         // again; 5400 becomes 5.40.
         if (!textField.text.Contains("."))
-            textField.text = (int.Parse(textField.text) / 1000f).ToString("f2");
+            textField.text = (int.Parse(textField.text) / 1000f).ToString("f2", CultureInfo.InvariantCulture);
     }
 }

@@ -117,6 +117,9 @@ namespace Game.Tests
             Do("hold Gas", "wait 1");
             Quaternion turn(string wheel) => car.GetComponentsInChildren<WheelObject>().Single(w => w.name == wheel).transform.rotation;
             Assert.True(turn("WheelMR") == turn("WheelRR") && turn("WheelML") == turn("WheelRL") && turn("WheelMR") != turn("WheelML"));
+            // The middle wheels hang on their own anchors.
+            Transform anchor(string wheel) => car.GetComponentsInChildren<WheelObject>().Single(w => w.name == wheel).transform.parent;
+            Assert.Equal(new[] { "AnchorML", "AnchorMR" }, new[] { anchor("WheelML").name, anchor("WheelMR").name });
             Assert.Equal(new Color(0f, 0.3f, 1f), car.carBody.vehicleMesh.materials[0].GetColor("_BaseColor"));
         }
 
@@ -366,6 +369,8 @@ namespace Game.Tests
         [Fact]
         public void CrashOffersAPaidRespawnAndASecondCrashEndsTheRace()
         {
+            // A locale whose decimal separator is a comma.
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             StartRace("tap AdminCash");
             NoSpawns();
             Do("hold Gas", "wait 6");
@@ -390,7 +395,7 @@ namespace Game.Tests
             int score = RaceMaster.instance.TotalScore;
             Assert.Equal(score, Profile.highestScoreOneWay);
             Do("wait 60");
-            Assert.Equal((RaceMaster.instance.DistanceTraveled / 1000f).ToString("f2"), TextOf("TotalKm"));
+            Assert.Equal((RaceMaster.instance.DistanceTraveled / 1000f).ToString("f2", System.Globalization.CultureInfo.InvariantCulture), TextOf("TotalKm"));
             Assert.Equal(score.ToString(), TextOf("FinalScore"));
             Do("tap ToMenu", "wait 5");
             Assert.Equal(score.ToString(), TextOf("BestOneWay"));
@@ -422,6 +427,8 @@ namespace Game.Tests
                 return;
             }
             if (choice == "tap VideoRespawn") Do("tap Resume", "wait 1");
+            // Running out of time ends the race once, as giving up does.
+            Assert.Equal(goesOn ? 0 : 1, log.Count(m => m.Contains("Game over!")));
             Assert.Equal(goesOn, respawned);
             Assert.Equal(goesOn, RaceMaster.instance.IsGameOn && Car.RawDrivingSpeed > 0f);
             Assert.Equal(!goesOn, Find("GameOverPanel") != null);

@@ -322,9 +322,7 @@ namespace Assets.Source.Game.Race
                 wheelML.name = "WheelML";
 
                 wheelML.transform.localScale = spawnScale;
-                // Both middle wheels are parented to, and rooted at, the rear-left anchor rather
-                // than their own anchors.
-                wheelML.transform.parent = wheelsAnchors.anchorRL;
+                wheelML.transform.parent = wheelsAnchors.anchorML;
 
                 if(wheelML.gameObject.GetComponent<GarageWheel>())
                 {
@@ -333,7 +331,7 @@ namespace Assets.Source.Game.Race
 
                 wheelObjML = wheelML.gameObject.AddComponent<WheelObject>();
                 wheelObjML.inverseSpinDirection = true;
-                wheelObjML.setRootTransform(wheelsAnchors.anchorRL);
+                wheelObjML.setRootTransform(wheelsAnchors.anchorML);
                 wheelsTransforms.Add(wheelML.transform);
 
                 // Middle Right wheel.
@@ -345,7 +343,7 @@ namespace Assets.Source.Game.Race
                 wheelMR.name = "WheelMR";
 
                 wheelMR.transform.localScale = spawnScale;
-                wheelMR.transform.parent = wheelsAnchors.anchorRL;
+                wheelMR.transform.parent = wheelsAnchors.anchorMR;
 
                 if(wheelMR.gameObject.GetComponent<GarageWheel>())
                 {
@@ -353,7 +351,7 @@ namespace Assets.Source.Game.Race
                 }
 
                 wheelObjMR = wheelMR.gameObject.AddComponent<WheelObject>();
-                wheelObjMR.setRootTransform(wheelsAnchors.anchorRL);
+                wheelObjMR.setRootTransform(wheelsAnchors.anchorMR);
                 wheelsTransforms.Add(wheelMR.transform);
             }
         }

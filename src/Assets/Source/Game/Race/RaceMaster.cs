@@ -196,8 +196,10 @@ namespace Assets.Source.Game.Race
                 Time.timeScale = 0.0f; // Obviously need to use Timescale = 0 so the player will watch an
                                        // AD to recover the car.
             }
-            else
+            else if (_areTrackersOn)
             {
+                // Accidents after the race has ended, such as more cars hitting the wreck, change
+                // nothing.
                 GameOverNow();
             }
         }

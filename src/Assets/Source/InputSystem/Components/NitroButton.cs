@@ -29,10 +29,15 @@ namespace Assets.Source.InputSystem.Components
 
         public override void Update()
         {
+            if ( RaceMaster.instance.playerCarReference == null )
+            {
+                return;
+            }
+
             if ( nitroFlare == null )
             {
                 // The flare and multiplier are fetched lazily because the player car may not exist
-                // yet when the button starts.
+                // yet when the button starts; until it does, the button waits above.
                 if ( RaceMaster.instance.playerCarReference.GetComponent<NitroManager>() )
                 {
                     nitroFlare = RaceMaster.instance.playerCarReference.GetComponent<NitroManager>().nitroObject;
@@ -66,17 +71,16 @@ namespace Assets.Source.InputSystem.Components
 
                 if ( !playerCarReference.IsChangingGear )
                 {
-                    // Drains and refills at a fixed amount per frame, not scaled by deltaTime, so
-                    // the rate depends on frame rate: at 60 fps, 100 points last about 2.1
-                    // seconds.
-                    currentEnergyPoints -= 0.8f;
+                    // Drains 48 points a second, whatever the frame rate: 100 points last about
+                    // 2.1 seconds.
+                    currentEnergyPoints -= 48f * Time.deltaTime;
                 }
             }
 
             /// Increment nitro count points if the player not using nitro yet
             if ( !buttonPressed && currentEnergyPoints < energyValue )
             {
-                currentEnergyPoints += 0.05f;
+                currentEnergyPoints += 3f * Time.deltaTime;
             }
 
             /// Disable nitro object if the player release the button 

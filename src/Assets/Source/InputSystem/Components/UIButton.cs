@@ -65,8 +65,8 @@ namespace Assets.Source.InputSystem.Components
         public virtual void OnPointerDown( PointerEventData eventData )
         {
             buttonPressed = true;
-            // The offset is added on down and removed on up; a down without a matching up would
-            // leave the button shifted.
+            // The offset is added on down and removed on up, or on disable for a button hidden
+            // while held.
             transform.position += ( Vector3 )pressedOffset;
         }
 
@@ -128,10 +128,16 @@ namespace Assets.Source.InputSystem.Components
         }
 
         /// <summary>
-        /// Reset on both enable and disable so a hidden button never keeps reporting a press.
+        /// Reset on both enable and disable so a hidden button never keeps reporting a press or
+        /// stays shifted by it.
         /// </summary>
         public void OnDisable()
         {
+            if ( buttonPressed )
+            {
+                transform.position -= ( Vector3 )pressedOffset;
+            }
+
             buttonPressed = false;
             buttonClicked = false;
 

@@ -39,10 +39,9 @@ namespace Assets.Source.TileControl.Tiles {
 
         protected void setupAllChilds() {
             for (int i = 0; i < maxChilds; i++) {
-                // Index is Random.value times (Count - 1), truncated; with 4 left it gives 0 to 3,
-                // and 3 only when the value is exactly 1. maxChilds must not exceed the child
-                // count or the list empties.
-                float id = Random.value * (inactiveChilds.Count - 1);
+                // Every child left is equally likely: with 4 left the index is 0 to 3. maxChilds
+                // must not exceed the child count or the list empties.
+                int id = Random.Range(0, inactiveChilds.Count);
                 Transform child = inactiveChilds[(int)id];
 
                 activeChilds.Add(child);

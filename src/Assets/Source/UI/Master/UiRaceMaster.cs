@@ -135,10 +135,8 @@ namespace Assets.Source.UI.Master
 
         private void updateGameOverScreen ()
         {
-            // The flag is overwritten from IsGameOn every frame, so once the game ends
-            // showGameOverScreen is called on every frame.
-            _isGameOverScreenSpawned = RaceMaster.instance.IsGameOn;
-            if (!_isGameOverScreenSpawned)
+            // The game-over screen is shown once, on the first frame after the game ends.
+            if (!RaceMaster.instance.IsGameOn && !_isGameOverScreenSpawned)
             {
                 showGameOverScreen();
                 _isGameOverScreenSpawned = true;

@@ -493,6 +493,8 @@ namespace Assets.Source.Vehicles.TrafficCars
         {
           return true;
         }
+
+        return false;
       }
 
       if (this.inRange.Length > 1)
