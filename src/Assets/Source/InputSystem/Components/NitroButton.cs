@@ -29,6 +29,8 @@ namespace Assets.Source.InputSystem.Components
 
         public override void Update()
         {
+            // The flare and multiplier are fetched lazily because the player car may not exist
+            // yet when the button starts; until it does, the button waits.
             if ( RaceMaster.instance.playerCarReference == null )
             {
                 return;
@@ -36,8 +38,6 @@ namespace Assets.Source.InputSystem.Components
 
             if ( nitroFlare == null )
             {
-                // The flare and multiplier are fetched lazily because the player car may not exist
-                // yet when the button starts; until it does, the button waits above.
                 if ( RaceMaster.instance.playerCarReference.GetComponent<NitroManager>() )
                 {
                     nitroFlare = RaceMaster.instance.playerCarReference.GetComponent<NitroManager>().nitroObject;

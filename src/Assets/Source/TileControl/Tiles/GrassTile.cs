@@ -42,10 +42,10 @@ namespace Assets.Source.TileControl.Tiles {
                 // Every child left is equally likely: with 4 left the index is 0 to 3. maxChilds
                 // must not exceed the child count or the list empties.
                 int id = Random.Range(0, inactiveChilds.Count);
-                Transform child = inactiveChilds[(int)id];
+                Transform child = inactiveChilds[id];
 
                 activeChilds.Add(child);
-                inactiveChilds.RemoveAt((int)id);
+                inactiveChilds.RemoveAt(id);
 
                 child.gameObject.SetActive(true);
             }
