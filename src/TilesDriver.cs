@@ -55,7 +55,7 @@ public class TilesDriver : MonoBehaviour
         // The showroom car comes from the profile's chosen car, paint and wheels indexes into the
         // resource container slots.
         var car = CarsResourcesContainer.instance.carsDataSlots[carIndex].carObject.garageCarPrefab.gameObject;
-        var spawnedCar = (GameObject)Instantiate(car, carPos, Quaternion.identity);
+        var spawnedCar = Instantiate(car, carPos, Quaternion.identity);
         GarageCar garageCar = spawnedCar.GetComponent<GarageCar>();
 
         int paintIndex = ProfileDataContainer.instance.colorIndex;
@@ -81,14 +81,14 @@ public class TilesDriver : MonoBehaviour
         rot = garageCar.wheelsAnchors.anchorFL.rotation;
         // Each wheel is made at its anchor's position and rotation, copies the anchor's scale and
         // is parented to it, so it follows the car.
-        GameObject obj = (GameObject)Instantiate(wheelsObject, colliderPos, rot);
+        GameObject obj = Instantiate(wheelsObject, colliderPos, rot);
         obj.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
         obj.gameObject.transform.parent = garageCar.wheelsAnchors.anchorFL;
         wheels.Add(obj.AddComponent<MenuWheelRotator>());
 
         colliderPos = garageCar.wheelsAnchors.anchorFR.position;
         rot = garageCar.wheelsAnchors.anchorFR.rotation;
-        obj = (GameObject)Instantiate(wheelsObject, colliderPos, rot);
+        obj = Instantiate(wheelsObject, colliderPos, rot);
         obj.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFR.localScale;
         obj.gameObject.transform.parent = garageCar.wheelsAnchors.anchorFR;
         wheels.Add(obj.AddComponent<MenuWheelRotator>());
@@ -97,14 +97,14 @@ public class TilesDriver : MonoBehaviour
 
         colliderPos = garageCar.wheelsAnchors.anchorRL.position;
         rot = garageCar.wheelsAnchors.anchorRL.rotation;
-        obj = (GameObject)Instantiate(wheelsObject, colliderPos, rot);
+        obj = Instantiate(wheelsObject, colliderPos, rot);
         obj.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorRL.localScale;
         obj.gameObject.transform.parent = garageCar.wheelsAnchors.anchorRL;
         wheels.Add(obj.AddComponent<MenuWheelRotator>());
 
         colliderPos = garageCar.wheelsAnchors.anchorRR.position;
         rot = garageCar.wheelsAnchors.anchorRR.rotation;
-        obj = (GameObject)Instantiate(wheelsObject, colliderPos, rot);
+        obj = Instantiate(wheelsObject, colliderPos, rot);
         obj.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorRR.localScale;
         obj.gameObject.transform.parent = garageCar.wheelsAnchors.anchorRR;
         wheels.Add(obj.AddComponent<MenuWheelRotator>());
@@ -116,14 +116,14 @@ public class TilesDriver : MonoBehaviour
         {
             colliderPos = garageCar.wheelsAnchors.anchorML.position;
             rot = garageCar.wheelsAnchors.anchorML.rotation;
-            obj = (GameObject)Instantiate(wheelsObject, colliderPos, rot);
+            obj = Instantiate(wheelsObject, colliderPos, rot);
             obj.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
             obj.gameObject.transform.parent = garageCar.wheelsAnchors.anchorML;
             wheels.Add(obj.AddComponent<MenuWheelRotator>());
 
             colliderPos = garageCar.wheelsAnchors.anchorMR.position;
             rot = garageCar.wheelsAnchors.anchorMR.rotation;
-            obj = (GameObject)Instantiate(wheelsObject, colliderPos, rot);
+            obj = Instantiate(wheelsObject, colliderPos, rot);
             obj.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
             obj.gameObject.transform.parent = garageCar.wheelsAnchors.anchorMR;
             wheels.Add(obj.AddComponent<MenuWheelRotator>());

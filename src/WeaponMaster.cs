@@ -99,12 +99,12 @@ public class WeaponMaster : MonoBehaviour
     this.tankShootSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
     tankShootSource.playOnAwake = false;
     tankShootSource.maxDistance = 50.0f;
-    tankShootSource.clip = this.tankShootSound as AudioClip;
+    tankShootSource.clip = this.tankShootSound;
 
     this.tankExplosionSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
     tankExplosionSource.playOnAwake = false;
     tankExplosionSource.maxDistance = 50.0f;
-    tankExplosionSource.clip = this.tankExplosionSound as AudioClip;
+    tankExplosionSource.clip = this.tankExplosionSound;
   }
 
   private IEnumerator StartFire()

@@ -76,7 +76,7 @@ namespace Assets.Source.GarageSystem
                     k_prefab = carsDataSlots[ i ].carObject.garageCarPrefab.gameObject;
                     // Spawned at the world origin with no rotation; placement comes only from the
                     // parent set below.
-                    k_instance = ( GameObject )UnityEngine.Object.Instantiate( k_prefab, defaultVector, defaultRotation );
+                    k_instance = UnityEngine.Object.Instantiate( k_prefab, defaultVector, defaultRotation );
                     // Instantiate appends "(Clone)" to the name; restoring the prefab name matters
                     // because the synchronizer passes GameObject names on to the vehicle creator.
                     k_instance.name = k_prefab.name;
@@ -141,7 +141,7 @@ namespace Assets.Source.GarageSystem
                     k_prefab = resources[ i ].wheelObject.garageWheelPrefab.gameObject;
                     // Placed at the anchor's world pose before parenting, so the wheel ends up
                     // with zero local offset from the anchor.
-                    k_instance = ( GameObject )MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
+                    k_instance = MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
                     k_instance.name = k_prefab.name;
 
                     /// component of the wheel and update value
@@ -166,7 +166,7 @@ namespace Assets.Source.GarageSystem
                     k_rotationAnchor = garageCar.wheelsAnchors.anchorFR.rotation;
 
                     k_prefab = resources[ i ].wheelObject.garageWheelPrefab.gameObject;
-                    k_instance = ( GameObject )MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
+                    k_instance = MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
                     k_instance.name = k_prefab.name;
 
                     k_component = k_instance.GetComponent<GarageWheel>();
@@ -188,7 +188,7 @@ namespace Assets.Source.GarageSystem
                     k_rotationAnchor = garageCar.wheelsAnchors.anchorRL.rotation;
 
                     k_prefab = resources[ i ].wheelObject.garageWheelPrefab.gameObject;
-                    k_instance = ( GameObject )MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
+                    k_instance = MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
                     k_instance.name = k_prefab.name;
 
                     k_component = k_instance.GetComponent<GarageWheel>();
@@ -208,7 +208,7 @@ namespace Assets.Source.GarageSystem
                     k_rotationAnchor = garageCar.wheelsAnchors.anchorRR.rotation;
 
                     k_prefab = resources[ i ].wheelObject.garageWheelPrefab.gameObject;
-                    k_instance = ( GameObject )MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
+                    k_instance = MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
                     k_instance.name = k_prefab.name;
 
                     k_component = k_instance.GetComponent<GarageWheel>();
@@ -235,7 +235,7 @@ namespace Assets.Source.GarageSystem
                         k_rotationAnchor = garageCar.wheelsAnchors.anchorML.rotation;
 
                         k_prefab = resources[ i ].wheelObject.garageWheelPrefab.gameObject;
-                        k_instance = ( GameObject )MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
+                        k_instance = MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
                         k_instance.name = k_prefab.name;
 
                         k_component = k_instance.GetComponent<GarageWheel>();
@@ -255,7 +255,7 @@ namespace Assets.Source.GarageSystem
                         k_rotationAnchor = garageCar.wheelsAnchors.anchorMR.rotation;
 
                         k_prefab = resources[ i ].wheelObject.garageWheelPrefab.gameObject;
-                        k_instance = ( GameObject )MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
+                        k_instance = MonoBehaviour.Instantiate( k_prefab, k_positionAnchor, k_rotationAnchor );
                         k_instance.name = k_prefab.name;
 
                         k_component = k_instance.GetComponent<GarageWheel>();
@@ -291,7 +291,7 @@ namespace Assets.Source.GarageSystem
                 for ( byte i = 0; i < cl_length; ++i )
                 {
                     k_prefab = paintSlotObjects[ i ].paintObject.garagePaintPrefab.gameObject;
-                    k_instance = ( GameObject )UnityEngine.Object.Instantiate( k_prefab, defaultVector, defaultRotation );
+                    k_instance = UnityEngine.Object.Instantiate( k_prefab, defaultVector, defaultRotation );
                     k_instance.name = k_prefab.name;
 
                     k_component = k_instance.GetComponent<GaragePaint>();

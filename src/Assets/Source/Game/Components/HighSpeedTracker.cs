@@ -58,7 +58,7 @@ namespace Assets.Source.Game.Components
         /// </summary>
         public float getHighSpeedTime()
         {
-            return (float)Math.Round((double)_highSpeedTime, 1);
+            return (float)Math.Round(_highSpeedTime, 1);
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace Assets.Source.Game.Components
         public float getOppDirTime()
         {
             // Rounded to one decimal, for example 12.46 s becomes 12.5.
-            return (float)Math.Round((double)_oppositeDirTime, 1);
+            return (float)Math.Round(_oppositeDirTime, 1);
         }
 
         /// <summary>

@@ -197,7 +197,7 @@ namespace Assets.Source.Game.Race
             Vector3 spawnPos = new Vector3(0.1f, offset, 10.0f);
             Quaternion spawnRot = Quaternion.identity;
 
-            GameObject vehicleObject = (GameObject)Instantiate(playerCarBody, spawnPos, spawnRot);
+            GameObject vehicleObject = Instantiate(playerCarBody, spawnPos, spawnRot);
 
             // Save car transforms for wheels (anchorFL,FR,RL,RR) and meshRenderer object.
             wheelsAnchors = vehicleObject.GetComponent<GarageCar>().wheelsAnchors;
@@ -231,7 +231,7 @@ namespace Assets.Source.Game.Race
             spawnRot = wheelsAnchors.anchorFL.rotation;
             spawnScale = wheelsAnchors.anchorFL.localScale;
 
-            GameObject wheelFL = (GameObject)Instantiate(wheelPrefab, spawnPos, spawnRot);
+            GameObject wheelFL = Instantiate(wheelPrefab, spawnPos, spawnRot);
             wheelFL.name = "WheelFL";
 
             wheelFL.transform.localScale = spawnScale;
@@ -254,7 +254,7 @@ namespace Assets.Source.Game.Race
             spawnRot = wheelsAnchors.anchorFR.rotation;
             spawnScale = wheelsAnchors.anchorFR.localScale;
 
-            GameObject wheelFR = (GameObject)Instantiate(wheelPrefab, spawnPos, spawnRot);
+            GameObject wheelFR = Instantiate(wheelPrefab, spawnPos, spawnRot);
             wheelFR.name = "WheelFR";
 
             wheelFR.transform.localScale = spawnScale;
@@ -274,7 +274,7 @@ namespace Assets.Source.Game.Race
             spawnRot = wheelsAnchors.anchorRL.rotation;
             spawnScale = wheelsAnchors.anchorRL.localScale;
 
-            GameObject wheelRL = (GameObject)Instantiate(wheelPrefab, spawnPos, spawnRot);
+            GameObject wheelRL = Instantiate(wheelPrefab, spawnPos, spawnRot);
             wheelRL.name = "WheelRL";
 
             wheelRL.transform.localScale = spawnScale;
@@ -295,7 +295,7 @@ namespace Assets.Source.Game.Race
             spawnRot = wheelsAnchors.anchorRR.rotation;
             spawnScale = wheelsAnchors.anchorRR.localScale;
 
-            GameObject wheelRR = (GameObject)Instantiate(wheelPrefab, spawnPos, spawnRot);
+            GameObject wheelRR = Instantiate(wheelPrefab, spawnPos, spawnRot);
             wheelRR.name = "WheelRR";
 
             wheelRR.transform.localScale = spawnScale;
@@ -318,7 +318,7 @@ namespace Assets.Source.Game.Race
                 spawnRot = wheelsAnchors.anchorML.rotation;
                 spawnScale = wheelsAnchors.anchorML.localScale;
 
-                GameObject wheelML = (GameObject)Instantiate(wheelPrefab, spawnPos, spawnRot);
+                GameObject wheelML = Instantiate(wheelPrefab, spawnPos, spawnRot);
                 wheelML.name = "WheelML";
 
                 wheelML.transform.localScale = spawnScale;
@@ -339,7 +339,7 @@ namespace Assets.Source.Game.Race
                 spawnRot = wheelsAnchors.anchorMR.rotation;
                 spawnScale = wheelsAnchors.anchorMR.localScale;
 
-                GameObject wheelMR = (GameObject)Instantiate(wheelPrefab, spawnPos, spawnRot);
+                GameObject wheelMR = Instantiate(wheelPrefab, spawnPos, spawnRot);
                 wheelMR.name = "WheelMR";
 
                 wheelMR.transform.localScale = spawnScale;

@@ -105,7 +105,7 @@ namespace Assets.Source.Game.Race {
                 randSpawnPointIndex = (byte)Random.Range(0, listSpawnPointsSize);
 
                 GameObject prefab = TrafficResourcesContainer.instance.trafficCars[randCarIndex].gameObject;
-                GameObject _objectCreator = (GameObject)Instantiate(prefab, spawnPoints[randSpawnPointIndex].position, Quaternion.identity);
+                GameObject _objectCreator = Instantiate(prefab, spawnPoints[randSpawnPointIndex].position, Quaternion.identity);
                 _objectCreator.name = _objectCreator.name + " " + i;
                 TrafficCar _trafficCar = _objectCreator.GetComponent<TrafficCar>();
                 // Each car remembers the spawn point it was placed at, which
@@ -128,7 +128,7 @@ namespace Assets.Source.Game.Race {
                 randSpawnPointIndex = (byte)Random.Range(0, listSpawnPointsSize);
 
                 GameObject prefab = TrafficResourcesContainer.instance.trafficObstacles [randObjectIndex];
-                GameObject _objectCreator = (GameObject)Instantiate(prefab, obsSpawnPoints[randSpawnPointIndex].position, Quaternion.identity);
+                GameObject _objectCreator = Instantiate(prefab, obsSpawnPoints[randSpawnPointIndex].position, Quaternion.identity);
                 _objectCreator.name = _objectCreator.name + " " + i;
                 _objectCreator.SetActive(false);
                 _objectCreator.transform.parent = ContainerMaster.instance.trafficContainer;

@@ -94,7 +94,7 @@ namespace Assets.Source.TileControl.System {
         }
 
         private void spawnTile(GameObject tilePrefab, Vector3 position, string name) {
-            GameObject go = Object.Instantiate(tilePrefab, position, Quaternion.identity) as GameObject;
+            GameObject go = Object.Instantiate(tilePrefab, position, Quaternion.identity);
             go.name = name;
             // Assigning parent keeps the world position passed to Instantiate.
             go.transform.parent = tilesParent;

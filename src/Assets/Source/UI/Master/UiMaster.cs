@@ -71,7 +71,7 @@ namespace Assets.Source.UI.Master
             {
                 _wasPopUpPanelSpawned = true;
                 GameObject currentPrefab = UiDataContainer.instance.popUpAddCashPanel;
-                GameObject panel = Instantiate(currentPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject panel = Instantiate(currentPrefab, Vector3.zero, Quaternion.identity);
                 panel.name = currentPrefab.name;
                 // With false, the panel keeps its own RectTransform layout under the root and does
                 // not keep its world position.

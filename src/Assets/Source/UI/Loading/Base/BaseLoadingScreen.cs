@@ -97,7 +97,7 @@ namespace Assets.Source.UI.Loading.Base
                 _steps--;
                 // Colour progress rises from 1/16 at the first step to 1 at the last; with _steps
                 // at 8 it is 0.5.
-                colorT = 1f - ((float)_steps / 16f) * 1f;
+                colorT = 1f - _steps / 16f;
 
                 resultColor = Color.Lerp(startColor, endColor, colorT);
                 loadingIndicatorObject.color = resultColor;
