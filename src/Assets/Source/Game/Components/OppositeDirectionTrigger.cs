@@ -1,3 +1,4 @@
+using Assets.Source.DataControl.Components;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.Game.Race;
 using Assets.Source.Utilities;
@@ -26,10 +27,11 @@ namespace Assets.Source.Game.Components
             // can raise events.
             cGameObject.SetActive(GameDataContainer.instance.GameType == GameDataContainer.GAME_TYPE.TWO_WAYS);
             cBoxCollider.isTrigger = true;
-            // Layer 16 is forced so collisions are governed by that layer's matrix settings.
-            if (cGameObject.layer != 16)
+            // The opposite-direction layer is forced so collisions are governed by that layer's
+            // matrix settings.
+            if (cGameObject.layer != Constants.LAYER_OPP_DIR_NUM)
             {
-                cGameObject.layer = 16;
+                cGameObject.layer = Constants.LAYER_OPP_DIR_NUM;
             }
         }
 

@@ -1,3 +1,4 @@
+using Assets.Source.DataControl.Components;
 using Assets.Source.Utilities;
 using UnityEngine;
 
@@ -24,15 +25,15 @@ namespace Assets.Source.Game.Components
 
         public void Start()
         {
-            // Layer 15 is forced, presumably so zones don't hit each other's layer-13 checks.
-            cGameObject.layer = 15;
+            // The spawn zone layer is forced, presumably so zones don't hit each other's traffic-layer
+            // checks.
+            cGameObject.layer = Constants.LAYER_SPAWN_ZONE_NUM;
         }
 
         public void Update()
         {
-            // Busy when anything on layer 13 (mask 8192 = 1 << 13) is within radius 10, checked
-            // every frame.
-            IsBusy = Physics.CheckSphere(cTransform.position, 10, 8192);
+            // Busy when anything on the traffic layer is within radius 10, checked every frame.
+            IsBusy = Physics.CheckSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_10, Constants.LAYER_TRAFFIC_MASK);
         }
 
         public void OnDrawGizmos()
@@ -42,7 +43,7 @@ namespace Assets.Source.Game.Components
                 Gizmos.color = IsBusy ? Color.red : Color.green;
                 
                 // Radius matches the CheckSphere radius, so the gizmo shows the real test area.
-                Gizmos.DrawWireSphere(cTransform.position, 10);
+                Gizmos.DrawWireSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_10);
             }
         }
         #endregion

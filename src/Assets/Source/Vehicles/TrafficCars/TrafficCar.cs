@@ -223,9 +223,9 @@ namespace Assets.Source.Vehicles.TrafficCars
         _translationDirection.y = 0f;
         _translationDirection.z = (-_movingPosValue) * Time.deltaTime;
         cTransform.Translate(_translationDirection, Space.World);
-        // The 2.5 factor converts raw speed back to real speed for the speed-difference check in
+        // The multiplier converts raw speed back to real speed for the speed-difference check in
         // handlePlayerCollision.
-        drivingSpeed = (_currentRawDrivingSpeed * 2.5f);
+        drivingSpeed = (_currentRawDrivingSpeed * GameDataContainer.instance.rawToRealSpeedMultiplier);
         cTransform.rotation = Quaternion.Euler(Vector3.zero);
       }
       else
@@ -241,7 +241,7 @@ namespace Assets.Source.Vehicles.TrafficCars
         _translationDirection.y = 0f;
         _translationDirection.z = (-_movingPosValue) * Time.deltaTime;
         cTransform.Translate(_translationDirection, Space.World);
-        drivingSpeed = (_currentRawDrivingSpeed * 2.5f);
+        drivingSpeed = (_currentRawDrivingSpeed * GameDataContainer.instance.rawToRealSpeedMultiplier);
         // Oncoming cars face the other way by a 180 degree turn on Y.
         cTransform.rotation = Quaternion.Euler(_backDriveRotationDir);
       }
@@ -330,7 +330,7 @@ namespace Assets.Source.Vehicles.TrafficCars
 
     private void updateSideValues()
     {
-      _playerSpeed = playerCarReference.RawDrivingSpeed * 2.5f;
+      _playerSpeed = playerCarReference.RawDrivingSpeed * GameDataContainer.instance.rawToRealSpeedMultiplier;
     }
 
     private void detectObstacles()
