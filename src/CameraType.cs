@@ -64,14 +64,14 @@ public class CameraType : MonoBehaviour
     ///     A method smoothening car movements
     /// </summary>
     /// <param name="_deltaX">Transform forward axis</param>
-    /// <param name="_smoothMultiplayer">Movement smoothening multiplier</param>
-    private void SmoothCarFollow(float _deltaX, float _smoothMultiplayer)
+    /// <param name="_smoothMultiplier">Movement smoothening multiplier</param>
+    private void SmoothCarFollow(float _deltaX, float _smoothMultiplier)
     {
         var _currentPos = transform.position;
         _currentPos.x += _deltaX;
 
         // Moves part way toward the car's new x at a rate set by the multiplier and frame time.
-        _currentPos = Vector3.Lerp(transform.position, _currentPos, Time.deltaTime * _smoothMultiplayer);
+        _currentPos = Vector3.Lerp(transform.position, _currentPos, Time.deltaTime * _smoothMultiplier);
 
         _deltaX = Mathf.Abs(transform.position.x - _currentPos.x);
 

@@ -83,15 +83,15 @@ namespace Assets.Source.UI
         public override void spawnSlotButtons()
         {
             //Instantiate slotButtons
-            byte _slotsMax = 0;
+            byte _slotIndex = 0;
             for (int i = 0; i < paintSlotsObjects.Length; i++)
             {
                 // The slot index is passed as a byte, so more than 256 slots would wrap around.
-                _slotsMax = (byte)i;
+                _slotIndex = (byte)i;
                 GameObject newButton = Instantiate(slotButton, Vector3.zero, Quaternion.identity);
                 newButton.name = "PaintSlotButton";
                 newButton.transform.SetParent(panel.transform, false);
-                newButton.GetComponent<PaintButton>().initializeButton(_slotsMax);
+                newButton.GetComponent<PaintButton>().initializeButton(_slotIndex);
                 addButtons(newButton.GetComponent<Button>());
             }
         }

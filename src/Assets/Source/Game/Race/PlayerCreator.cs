@@ -28,7 +28,7 @@ namespace Assets.Source.Game.Race
         private CarSpecifications playerCarSpecs;
 
         private WheelsAnchors wheelsAnchors;
-        private MeshRenderer playerCarMeshFilter;
+        private MeshRenderer playerCarMeshRenderer;
         private Transform partsParent;
 
         private Transform cameraFront;
@@ -166,7 +166,7 @@ namespace Assets.Source.Game.Race
             playerVehicle.carPhysics.sideTiltAmount = GameDataContainer.instance.sideTiltAmount;
 
             playerVehicle.carBody.vehicleBodyTransform = partsParent;
-            playerVehicle.carBody.vehicleMesh = playerCarMeshFilter;
+            playerVehicle.carBody.vehicleMesh = playerCarMeshRenderer;
             playerVehicle.carBody.paintColor = playerCarPaintColor;
 
             // />-<\\//> ---- CAR AUDIO ---- />-<\\//>
@@ -201,7 +201,7 @@ namespace Assets.Source.Game.Race
 
             // Save car transforms for wheels (anchorFL,FR,RL,RR) and meshRenderer object.
             wheelsAnchors = vehicleObject.GetComponent<GarageCar>().wheelsAnchors;
-            playerCarMeshFilter = vehicleObject.GetComponent<GarageCar>().bodyMeshObject;
+            playerCarMeshRenderer = vehicleObject.GetComponent<GarageCar>().bodyMeshObject;
             partsParent = vehicleObject.GetComponent<GarageCar>().partsParentTransform;
 
             // Cleanup

@@ -119,12 +119,12 @@ namespace Assets.Source.Game.Race {
 
         private void createPoolTrafficObstacles() {
             byte randObjectIndex;
-            byte listCarsSize = (byte)TrafficResourcesContainer.instance.trafficObstacles.Count;
+            byte listObstaclesSize = (byte)TrafficResourcesContainer.instance.trafficObstacles.Count;
             byte randSpawnPointIndex;
             byte listSpawnPointsSize = (byte)obsSpawnPoints.Count;
 
             for (ushort i = 0; i < _obstaclesPoolSize; i++) {
-                randObjectIndex = (byte)Random.Range(0, listCarsSize);
+                randObjectIndex = (byte)Random.Range(0, listObstaclesSize);
                 randSpawnPointIndex = (byte)Random.Range(0, listSpawnPointsSize);
 
                 GameObject prefab = TrafficResourcesContainer.instance.trafficObstacles [randObjectIndex];
@@ -184,12 +184,12 @@ namespace Assets.Source.Game.Race {
         }
         
         private void spawnObstacle() {
-            byte randCarIndex;
-            byte listCarsSize = (byte)obstaclesPool.Count;
+            byte randObstacleIndex;
+            byte listObstaclesSize = (byte)obstaclesPool.Count;
 
-            randCarIndex = (byte)Random.Range(0, listCarsSize);
+            randObstacleIndex = (byte)Random.Range(0, listObstaclesSize);
 
-            GameObject _selectedObstacle = obstaclesPool[randCarIndex];
+            GameObject _selectedObstacle = obstaclesPool[randObstacleIndex];
 
             if (!obsSpawnZone.IsBusy) {
                 if (!_selectedObstacle.activeSelf) {

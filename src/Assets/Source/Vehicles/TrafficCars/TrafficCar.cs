@@ -77,7 +77,7 @@ namespace Assets.Source.Vehicles.TrafficCars
     private float _currentRawDrivingSpeed;
     private float _movingPosValue;
     private float _tileMoveSpeed;
-    private float _initialRealDrivingSpeed;
+    private float _initialRawDrivingSpeed;
 
     /// <summary>
     /// True when the spawn point faces BACK; it flips the motion formula, the rotation and the ray
@@ -155,7 +155,7 @@ namespace Assets.Source.Vehicles.TrafficCars
       currentHealthPoint = healthPoint;
       isCarAlive = true;
       overtakeModule.SetActive(true);
-      CurrentRawDrivingSpeed = _initialRealDrivingSpeed;
+      CurrentRawDrivingSpeed = _initialRawDrivingSpeed;
     }
 
     //Private Methods.
@@ -186,8 +186,8 @@ namespace Assets.Source.Vehicles.TrafficCars
         CurrentRawDrivingSpeed *= Random.Range(0.90f, 1.10f);
       }
 
-      // Despite its name this holds the raw start speed; acceleration stops once speed passes it.
-      _initialRealDrivingSpeed = CurrentRawDrivingSpeed;
+      // The raw start speed; acceleration stops once speed passes it.
+      _initialRawDrivingSpeed = CurrentRawDrivingSpeed;
       carLeftTurnLight.SetActive(false);
       carRightTurnLight.SetActive(false);
 
@@ -282,7 +282,7 @@ namespace Assets.Source.Vehicles.TrafficCars
       }
 
       //back smash.
-      if (_isObstacleBehind && value <= _initialRealDrivingSpeed)
+      if (_isObstacleBehind && value <= _initialRawDrivingSpeed)
       {
         _isBraking = false;
       }
@@ -299,7 +299,7 @@ namespace Assets.Source.Vehicles.TrafficCars
       }
 
       //acceleration.
-      if (!_isBraking && value <= _initialRealDrivingSpeed)
+      if (!_isBraking && value <= _initialRawDrivingSpeed)
       {
         value += Time.deltaTime * accelIntensity;
       }
@@ -447,7 +447,7 @@ namespace Assets.Source.Vehicles.TrafficCars
       }
       else
       {
-        Debug.Log("List doesn'data contain targeted element");
+        Debug.Log("List doesn't contain targeted element");
       }
 
       //first rule: if current is first(0), then next is 1, who gets direction 1.
