@@ -265,8 +265,8 @@ namespace Assets.Source.Game.Race {
                 byte prev = (byte)(spawnPointIndex - 1);
                 byte next = (byte)(spawnPointIndex + 1);
 
-                // Random.Range(-1, 1) with ints yields only -1 or 0, so rand is never above zero
-                // here and the next index is always chosen.
+                // Random.Range(-1, 1) with ints yields -1 or 0, and the byte cast turns -1 into 255,
+                // so the previous and the next index are equally likely.
                 float rand = (byte)Random.Range(-1, 1);
 
                 if (rand > 0) {
