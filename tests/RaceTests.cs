@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The race (issue 5): driving, road, traffic, scores, crash and second chance, pause, cameras, weapon car.</summary>
+    /// <summary>The race: driving, road, traffic, scores, crash and second chance, pause, cameras, weapon car.</summary>
     public class RaceTests : Play
     {
         static BasePlayerCar Car => RaceMaster.instance.playerCarReference;
