@@ -19,11 +19,10 @@ namespace Assets.Source.UI {
         }
 
         /// <summary>
-        /// Refreshes the text every 5th frame rather than every frame; the odd assignment is just a
-        /// decrement.
+        /// Refreshes the text every 5th frame rather than every frame.
         /// </summary>
         public void Update() {
-            counter = --counter;
+            counter--;
             if (counter <= 0) {
                 updateCashTextUI();
                 counter = counterMax;

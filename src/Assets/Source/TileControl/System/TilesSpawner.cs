@@ -110,9 +110,8 @@ namespace Assets.Source.TileControl.System {
             float connectionPointZLocation = connectionPoint.localPosition.z;
 
             float positionMagnitude = connectionPointPosition.magnitude;
-            float zLocation = connectionPointZLocation;
 
-            if (positionMagnitude > zLocation)
+            if (positionMagnitude > connectionPointZLocation)
                 relocateTileToTopStack(tile);
         }
     }
